@@ -1,5 +1,4 @@
 using DG.Tweening;
-using Facebook.Unity;
 using ScottGarland;
 using UnityEngine;
 using UnityEngine.UI;
