@@ -27,6 +27,12 @@ namespace UnityEngine
         public override int GetHashCode() { return base.GetHashCode(); }
         public override string ToString() { return name; }
 
+        /// <summary>Every live component of type T, in creation order (with inactive ones when asked).</summary>
+        public static T[] FindObjectsOfType<T>(bool includeInactive) where T : Component
+        {
+            return World.all.Where(g => includeInactive || g.activeInHierarchy).SelectMany(g => g.comps.OfType<T>()).ToArray();
+        }
+
         public static void Destroy(Object obj) { World.Destroy(obj, 0); }
         public static void Destroy(Object obj, float t) { World.Destroy(obj, t); }
 
