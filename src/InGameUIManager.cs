@@ -57,15 +57,21 @@ public class InGameUIManager : MonoBehaviour
         EnemyManager.Instance.EnemySpawn();
     }
 
+    /// <summary>
+    /// Kills, upgrades and skills change coins or gems and then call one of these three; the save
+    /// happens here, so a restart resumes with the amounts shown.
+    /// </summary>
     public void CoinUpdatedCuzUsed()
     {
         txt_coin.text = BigInt.Tostringbig(GameDataManager.Instance.big_coin);
+        GameDataManager.Instance.DataSaveCoinJam();
         ButtonsUpdate();
     }
 
     public void JamUpdatedCuzUsed()
     {
         txt_jam.text = BigInt.Tostringbig(GameDataManager.Instance.i_jam);
+        GameDataManager.Instance.DataSaveCoinJam();
         ButtonsUpdate();
     }
 
@@ -73,6 +79,7 @@ public class InGameUIManager : MonoBehaviour
     {
         txt_coin.text = BigInt.Tostringbig(GameDataManager.Instance.big_coin);
         txt_jam.text = BigInt.Tostringbig(GameDataManager.Instance.i_jam);
+        GameDataManager.Instance.DataSaveCoinJam();
         ButtonsUpdate();
     }
 
