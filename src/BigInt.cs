@@ -63,69 +63,67 @@ public class BigInt : MonoBehaviour
 		}
 		else if (BigInteger.Compare(BigInteger, new BigInteger("100000000000000")) == -1)
 		{
-			// Both 13 and 14 digit numbers get "J", so letters from here on are one digit count
-			// later than the pattern above.
-			tostring = BigInteger.ToString().Substring(0, 3) + "J";
+			tostring = BigInteger.ToString().Substring(0, 3) + "K";
 		}
 		else if (BigInteger.Compare(BigInteger, new BigInteger("1000000000000000")) == -1)
 		{
-			tostring = BigInteger.ToString().Substring(0, 3) + "K";
+			tostring = BigInteger.ToString().Substring(0, 3) + "L";
 		}
 		else if (BigInteger.Compare(BigInteger, new BigInteger("10000000000000000")) == -1)
 		{
-			tostring = BigInteger.ToString().Substring(0, 3) + "L";
+			tostring = BigInteger.ToString().Substring(0, 3) + "M";
 		}
 		else if (BigInteger.Compare(BigInteger, new BigInteger("100000000000000000")) == -1)
 		{
-			tostring = BigInteger.ToString().Substring(0, 3) + "M";
+			tostring = BigInteger.ToString().Substring(0, 3) + "N";
 		}
 		else if (BigInteger.Compare(BigInteger, new BigInteger("1000000000000000000")) == -1)
 		{
-			tostring = BigInteger.ToString().Substring(0, 3) + "N";
+			tostring = BigInteger.ToString().Substring(0, 3) + "O";
 		}
 		else if (BigInteger.Compare(BigInteger, new BigInteger("10000000000000000000")) == -1)
 		{
-			tostring = BigInteger.ToString().Substring(0, 3) + "O";
+			tostring = BigInteger.ToString().Substring(0, 3) + "P";
 		}
 		else if (BigInteger.Compare(BigInteger, new BigInteger("100000000000000000000")) == -1)
 		{
-			tostring = BigInteger.ToString().Substring(0, 3) + "P";
+			tostring = BigInteger.ToString().Substring(0, 3) + "Q";
 		}
 		else if (BigInteger.Compare(BigInteger, new BigInteger("1000000000000000000000")) == -1)
 		{
-			tostring = BigInteger.ToString().Substring(0, 3) + "Q";
+			tostring = BigInteger.ToString().Substring(0, 3) + "R";
 		}
 		else if (BigInteger.Compare(BigInteger, new BigInteger("10000000000000000000000")) == -1)
 		{
-			tostring = BigInteger.ToString().Substring(0, 3) + "R";
+			tostring = BigInteger.ToString().Substring(0, 3) + "S";
 		}
 		else if (BigInteger.Compare(BigInteger, new BigInteger("100000000000000000000000")) == -1)
 		{
-			tostring = BigInteger.ToString().Substring(0, 3) + "S";
+			tostring = BigInteger.ToString().Substring(0, 3) + "T";
 		}
 		else if (BigInteger.Compare(BigInteger, new BigInteger("1000000000000000000000000")) == -1)
 		{
-			tostring = BigInteger.ToString().Substring(0, 3) + "T";
+			tostring = BigInteger.ToString().Substring(0, 3) + "U";
 		}
 		else if (BigInteger.Compare(BigInteger, new BigInteger("10000000000000000000000000")) == -1)
 		{
-			tostring = BigInteger.ToString().Substring(0, 3) + "U";
+			tostring = BigInteger.ToString().Substring(0, 3) + "V";
 		}
 		else if (BigInteger.Compare(BigInteger, new BigInteger("100000000000000000000000000")) == -1)
 		{
-			tostring = BigInteger.ToString().Substring(0, 3) + "V";
+			tostring = BigInteger.ToString().Substring(0, 3) + "W";
 		}
 		else if (BigInteger.Compare(BigInteger, new BigInteger("1000000000000000000000000000")) == -1)
 		{
-			tostring = BigInteger.ToString().Substring(0, 3) + "W";
+			tostring = BigInteger.ToString().Substring(0, 3) + "X";
 		}
 		else if (BigInteger.Compare(BigInteger, new BigInteger("10000000000000000000000000000")) == -1)
 		{
-			tostring = BigInteger.ToString().Substring(0, 3) + "X";
+			tostring = BigInteger.ToString().Substring(0, 3) + "Y";
 		}
 		else if (BigInteger.Compare(BigInteger, new BigInteger("100000000000000000000000000000")) == -1)
 		{
-			tostring = BigInteger.ToString().Substring(0, 3) + "Y";
+			tostring = BigInteger.ToString().Substring(0, 3) + "Z";
 		}
 
 		// Numbers with 30 or more digits match no branch and return an empty string.

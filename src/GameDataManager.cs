@@ -354,7 +354,7 @@ public class GameDataManager : MonoBehaviour
         ObscuredPrefs.SetBool("IsAskedNewGun", false);
 
         ObscuredPrefs.SetBool("IsTimeDoubleMode", false);
-        ObscuredPrefs.SetBool("IsTimeDoubleMode", false);
+        ObscuredPrefs.SetBool("IsAutoShootMode", false);
 
     }
 

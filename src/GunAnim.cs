@@ -81,8 +81,8 @@ public class GunAnim : MonoBehaviour {
     }
     void PlayerGunFireAnimation() {
         PlayerGunPositionReset();
-        // Upper bound is exclusive, so only 0 or 1 is picked and "gun_2" never plays.
-        int i = Random.Range(0, 2);
+        // Upper bound is exclusive, so 0, 1 or 2 is picked.
+        int i = Random.Range(0, 3);
         if (i == 0) { SoundManager.Instance.PlayEffect("gun_0"); }
         if (i == 1) { SoundManager.Instance.PlayEffect("gun_1"); }
         if (i == 2) { SoundManager.Instance.PlayEffect("gun_2"); }

@@ -101,8 +101,8 @@ public class GunManager : MonoBehaviour {
     }
 
     public void GunShotAndDamage() {
-        // Enemy hits are doubled by auto-shoot mode, while boss hits are doubled by double mode.
-        if(AdsMode.Instance.isAutoShootMode) {
+        // Double mode doubles enemy hits, as it does boss hits.
+        if(AdsMode.Instance.isTimeDoubleMode) {
             float f = f_gunDmg * 2;
             EnemyManager.Instance.EnemyHit(f);
         } else {

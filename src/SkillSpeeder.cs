@@ -77,7 +77,7 @@ public class SkillSpeeder : MonoBehaviour
             btn_upgrade.gameObject.SetActive(false);
             text_skillLv.gameObject.SetActive(true);
             float _value = GameDataManager.Instance.i_skillAssistantSpeedLv * 0.1f;
-            text_skillLv.text = "Lv.MAX" + GameDataManager.Instance.i_skillLeadershipLv + "(-" + _value + "sec)";
+            text_skillLv.text = "Lv.MAX" + GameDataManager.Instance.i_skillAssistantSpeedLv + "(-" + _value + "sec)";
             text_skillInfo.color = Color.white;
             img_clockIcon.color = Color.white;
         }

@@ -896,7 +896,7 @@ public class StoreUI : MonoBehaviour
         text_criticalLevel.text = "Lv." + GameDataManager.Instance.i_OutStoreCriticalLevel;
         text_price_critical.text = BigInt.Tostringbig(criticalUpgradePrice);//ex)1234-> 1.23Q
         Color color1 = new Color(1, 1, 1, 0.5f); // 투명도 반
-        int criticalMultiPer = (GameDataManager.Instance.i_OutStoreDMGLevel + 1) * 100;
+        int criticalMultiPer = (GameDataManager.Instance.i_OutStoreCriticalLevel + 1) * 100;
         text_criticalInfo.text = "Critical DMG +" + criticalMultiPer + "%";
 
         // 강화 실시
