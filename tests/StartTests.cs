@@ -15,6 +15,28 @@ public class StartTests
         Assert.Equal("0", Game.Text("UI/txt_coin"));
         Assert.Equal("0", Game.Text("UI/txt_jam"));
         Assert.Equal("1F", Game.Text("UI/txt_floor"));
+        Assert.True(Game.Shown("UI/goTapFireEnemy"));
+        Assert.False(Game.Shown("UI/goTapFireBoss"));
+        Assert.Equal(1, Game.Data.i_login_count);
         Assert.Empty(World.Errors);
+    }
+
+    [Fact]
+    public void RestartResumesTheSave()
+    {
+        Game.Start();
+        Game.Tap("goTapFireEnemy");
+        Game.Wait(0.2f);
+        Game.Tap("goTapFireEnemy");
+        Game.Tap("PlayerGunUpgradeUI/btn_upgrade");
+
+        Game.Restart();
+
+        Assert.Equal(3, Game.Data.i_EnemyLevel);
+        Assert.Equal(3, Game.Data.i_EnemySpawnIndex);
+        Assert.Equal(2, Game.Data.i_playerGunLevel);
+        Assert.Equal("1150", Game.Data.big_coin.ToString());
+        Assert.Equal(2, Game.Data.i_login_count);
+        Assert.True(EnemyManager.Instance.goEnemy[3].activeSelf);
     }
 }
