@@ -1,4 +1,3 @@
-using System.IO;
 using CodeStage.AntiCheat.ObscuredTypes;
 using UnityEngine;
 using Xunit;
@@ -8,33 +7,65 @@ using Xunit;
 
 public class SaveTests
 {
-    static GameDataManager NewDataManager()
-    {
-        var go = new GameObject("GameDataManager");
-        go.SetActive(false);
-        var gdm = go.AddComponent<GameDataManager>();
-        gdm.is_opened_gun = new bool[9];
-        go.SetActive(true);
-        return gdm;
-    }
-
     [Fact]
     public void SavedValuesComeBackInAFreshDataManager()
     {
-        World.Clear();
-        ObscuredPrefs.FilePath = Path.Combine(Path.GetTempPath(), System.Guid.NewGuid() + ".json");
-        var gdm = NewDataManager();
-        gdm.big_coin = new ScottGarland.BigInteger("123456789012345678901234");
-        gdm.i_jam = 77;
-        gdm.DataSaveCoinJam();
-        gdm.i_playerGunLevel = 5;
-        gdm.DataSaveGunLv();
+        Game.Start();
+        Game.Data.big_coin = new ScottGarland.BigInteger("123456789012345678901234");
+        Game.Data.i_jam = 77;
+        Game.Data.DataSaveCoinJam();
+        Game.Data.i_playerGunLevel = 5;
+        Game.Data.i_assistCannonLevel = 3;
+        Game.Data.DataSaveGunLv();
+        Game.Data.i_skillLeadershipLv = 2;
+        Game.Data.DataSaveSkill();
+        Game.Data.i_OutStoreCoinLevel = 4;
+        Game.Data.is_opened_gun[3] = true;
+        Game.Data.DataSaveOutstore();
 
-        ObscuredPrefs.FilePath = ObscuredPrefs.FilePath;
-        var fresh = NewDataManager();
-        Assert.Equal("123456789012345678901234", fresh.big_coin.ToString());
-        Assert.Equal(77, fresh.i_jam);
-        Assert.Equal(5, fresh.i_playerGunLevel);
-        Assert.True(fresh.is_opened_gun[0]);
+        Game.Restart();
+        Assert.Equal("123456789012345678901234", Game.Data.big_coin.ToString());
+        Assert.Equal("123U", Game.Text("UI/txt_coin"));
+        Assert.Equal(77, Game.Data.i_jam);
+        Assert.Equal(5, Game.Data.i_playerGunLevel);
+        Assert.Equal(3, Game.Data.i_assistCannonLevel);
+        Assert.Equal(2, Game.Data.i_skillLeadershipLv);
+        Assert.Equal(4, Game.Data.i_OutStoreCoinLevel);
+        Assert.True(Game.Data.is_opened_gun[0]);
+        Assert.True(Game.Data.is_opened_gun[3]);
+    }
+
+    [Fact]
+    public void DataResetPutsEverySavedValueBackToItsStart()
+    {
+        Game.Start(("I_jam", 500), ("I_playerGunLevel", 7), ("I_OutStoreDMGLevel", 2), ("IsTutorialOnce", true), ("Is_opened_gun_2", true));
+        Game.Tap("btn_AutoMode");
+        Game.Tap("btn_doubleMode");
+        Game.Data.DataRESET();
+
+        Game.Restart();
+        Assert.Equal(0, Game.Data.i_jam);
+        Assert.Equal(1, Game.Data.i_playerGunLevel);
+        Assert.Equal(0, Game.Data.i_OutStoreDMGLevel);
+        Assert.False(Game.Data.isTutorialOnce);
+        Assert.False(Game.Data.is_opened_gun[2]);
+        Assert.False(AdsMode.Instance.isTimeDoubleMode);
+        Assert.False(AdsMode.Instance.isAutoShootMode);
+    }
+
+    [Fact]
+    public void ResetByOutStoreKeepsGemsStoreLevelsGunsAndBosses()
+    {
+        Game.Start(("I_jam", 500), ("I_playerGunLevel", 7), ("I_OutStoreDMGLevel", 2), ("Is_opened_gun_2", true), ("I_gun_equiped_index", 2), ("I_bossIndex", 3), ("I_skillFiveHitCout", 4), ("I_EnemyLevel", 40));
+        Game.Data.DataRESETByOutStore();
+
+        Assert.Equal(500, Game.Data.i_jam);
+        Assert.Equal(2, Game.Data.i_OutStoreDMGLevel);
+        Assert.True(Game.Data.is_opened_gun[2]);
+        Assert.Equal(2, Game.Data.i_gun_equiped_index);
+        Assert.Equal(3, Game.Data.i_bossIndex);
+        Assert.Equal(1, Game.Data.i_playerGunLevel);
+        Assert.Equal(0, Game.Data.i_skillFiveHitCout);
+        Assert.Equal(1, Game.Data.i_EnemyLevel);
     }
 }
