@@ -14,6 +14,9 @@ public class BossTests
         Game.Wait(1f);
 
         Assert.False(Game.Shown("UI/goTapFireEnemy"));
+        BossManager.Instance.ButtonRefresh();
+        Assert.Equal("Fighting", Game.Text("BossSlot_0/txt_fight"));
+        Assert.EndsWith("can't be tapped now", Host.Tap("BossSlot_0/btn_fight"));
         Assert.Equal("Slime King", Game.Text("txt_bossTitle"));
         Assert.Equal("30 / 30", Game.Text("UI/txt_bossHP"));
         Game.Tap("goTapFireBoss");
@@ -33,13 +36,15 @@ public class BossTests
     }
 
     [Fact]
-    public void TheAdRewardPaysFiveTimesTheGems()
+    public void AnOverkillEmptiesTheBarAndTheAdRewardPaysFiveTimesTheGems()
     {
         Game.Start(("I_playerGunLevel", 100), ("I_bossIndex", 1), ("I_jam", 7));
         Game.Tap("btn_bossUpgrade");
         Game.Tap("BossSlot_1/btn_fight");
         Game.Wait(1f);
         BossManager.Instance.BossHit(1000000);
+        Assert.Equal(0f, InGameUIManager.Instance.img_bossHPBar.fillAmount);
+        Assert.Equal("0 / 200A", Game.Text("UI/txt_bossHP"));
         Game.Tap("rtPopupClear/rtBtnAds");
 
         Assert.Equal(7 + 300 * 5, Game.Data.i_jam);

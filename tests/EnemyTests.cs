@@ -92,4 +92,37 @@ public class EnemyTests
         Assert.Equal(36 + 21 * 50, Game.Data.i_jam);
         Assert.True(Game.Logged("Watch_RV_FloorReward"));
     }
+
+    [Fact]
+    public void TheSpawnIndexWrapsPastSeventyWhileTheLevelKeepsRising()
+    {
+        Game.Start(("I_EnemyLevel", 70), ("I_EnemySpawnIndex", 70), ("I_DungeonFloor", 7), ("I_playerGunLevel", 2000));
+        Game.Tap("goTapFireEnemy");
+        Game.Wait(0.5f);
+
+        Assert.Equal(71, Game.Data.i_EnemyLevel);
+        Assert.Equal(1, Game.Data.i_EnemySpawnIndex);
+        Assert.Equal("8F", Game.Text("UI/txt_floor"));
+        Assert.True(EnemyManager.Instance.goEnemy[1].activeSelf);
+        Assert.Equal(EnemyManager.Instance.colorEnemyFloor[0], Camera.main.backgroundColor);
+    }
+
+    [Fact]
+    public void AFreshRunWithABetterGunStartsFurtherDown()
+    {
+        Game.Start(("I_gun_equiped_index", 3));
+        Assert.Equal(31, Game.Data.i_EnemyLevel);
+        Assert.Equal(4, Game.Data.i_DungeonFloor);
+        Assert.True(EnemyManager.Instance.goEnemy[31].activeSelf);
+        Assert.Equal("4F", Game.Text("UI/txt_floor"));
+    }
+
+    [Fact]
+    public void TheStoreCoinLevelRaisesKillRewards()
+    {
+        Game.Start(("I_EnemyLevel", 4), ("I_EnemySpawnIndex", 4), ("I_OutStoreCoinLevel", 2), ("I_playerGunLevel", 100));
+        Game.NextDraw(critical: false);
+        EnemyManager.Instance.EnemyHit(100000);
+        Assert.Equal("4400", Game.Data.big_coin.ToString());
+    }
 }

@@ -16,10 +16,8 @@ public class UpgradeTests
         Assert.Equal("N-17 Lv.2", Game.Text("text_gunLv"));
         Assert.Equal("400", Game.Text("text_lvUpPrice"));
         Assert.True(Game.Logged("[sound] upgrade_button"));
-        Assert.False(PlayerGunUpgradeUIButton().interactable);
+        Assert.EndsWith("can't be tapped now", Host.Tap("PlayerGunUpgradeUI/btn_upgrade"));
     }
-
-    static UnityEngine.UI.Button PlayerGunUpgradeUIButton() { return Game.Object("PlayerGunUpgradeUI/btn_upgrade").GetComponent<UnityEngine.UI.Button>(); }
 
     [Fact]
     public void AssistWeaponsAreBoughtLevelledAndFireOnTheirTimers()
