@@ -55,10 +55,7 @@ public static class SceneParts
 
     public static Button Button(string name, object parent, Action onClick = null)
     {
-        var go = Go(name, parent);
-        var image = go.AddComponent<Image>();
-        var button = go.AddComponent<Button>();
-        button.targetGraphic = image;
+        var button = ButtonOn(Go(name, parent));
         if (onClick != null) button.onClick.AddListener(onClick);
         return button;
     }
@@ -66,15 +63,18 @@ public static class SceneParts
     /// <summary>Makes the object a button (if it is not one) and adds the listener.</summary>
     public static void OnClick(object target, Action onClick)
     {
-        var go = target as GameObject ?? ((Component)target).gameObject;
+        ButtonOn(Of(target)).onClick.AddListener(onClick);
+    }
+
+    /// <summary>The object's button, made with an Image as its graphic when it has none.</summary>
+    static Button ButtonOn(GameObject go)
+    {
         var button = go.GetComponent<Button>();
-        if (button == null)
-        {
-            var image = go.GetComponent<Image>() ?? go.AddComponent<Image>();
-            button = go.AddComponent<Button>();
-            button.targetGraphic = image;
-        }
-        button.onClick.AddListener(onClick);
+        if (button != null) return button;
+        var image = go.GetComponent<Image>() ?? go.AddComponent<Image>();
+        button = go.AddComponent<Button>();
+        button.targetGraphic = image;
+        return button;
     }
 
     /// <summary>Moves the parts under the parent (popups hold their texts and buttons).</summary>

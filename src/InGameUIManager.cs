@@ -137,24 +137,23 @@ public class InGameUIManager : MonoBehaviour
     /// </summary>
     public void HPBarHide()
     {
-        img_enemyHPBar.gameObject.SetActive(false);
-        txt_enemyHP.gameObject.SetActive(false);
-        goTapFireEnemy.SetActive(false);
-
-        img_bossHPBar.gameObject.SetActive(true);
-        txt_bossHP.gameObject.SetActive(true);
-        goTapFireBoss.SetActive(true);
+        BossBarsOn(true);
     }
 
     public void HPBarShow()
     {
-        img_enemyHPBar.gameObject.SetActive(true);
-        txt_enemyHP.gameObject.SetActive(true);
-        goTapFireEnemy.SetActive(true);
+        BossBarsOn(false);
+    }
 
-        img_bossHPBar.gameObject.SetActive(false);
-        txt_bossHP.gameObject.SetActive(false);
-        goTapFireBoss.SetActive(false);
+    void BossBarsOn(bool isBoss)
+    {
+        img_enemyHPBar.gameObject.SetActive(!isBoss);
+        txt_enemyHP.gameObject.SetActive(!isBoss);
+        goTapFireEnemy.SetActive(!isBoss);
+
+        img_bossHPBar.gameObject.SetActive(isBoss);
+        txt_bossHP.gameObject.SetActive(isBoss);
+        goTapFireBoss.SetActive(isBoss);
     }
 
     public void CriticalTextAnimation()

@@ -23,18 +23,17 @@ namespace DG.Tweening
         internal Func<Action<float>> begin;
         Action<float> apply;
 
-        /// <summary>Advances the tween; true once it has completed.</summary>
-        internal bool Update(float dt)
+        /// <summary>Advances the tween; at its end it completes (or restarts its loop).</summary>
+        internal void Update(float dt)
         {
             elapsed += dt;
-            if (elapsed < delay) return false;
+            if (elapsed < delay) return;
             if (!started) { started = true; apply = begin(); }
             float p = duration <= 0 ? 1 : Math.Min(1, (elapsed - delay) / duration);
             apply(Evaluate(p));
-            if (p < 1) return false;
-            if (loops == -1 || ++loopsDone < loops) { elapsed = delay; return false; }
+            if (p < 1) return;
+            if (loops == -1 || ++loopsDone < loops) { elapsed = delay; return; }
             Complete();
-            return true;
         }
 
         internal void Complete()

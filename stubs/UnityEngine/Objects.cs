@@ -121,7 +121,7 @@ namespace UnityEngine
             var c = (Component)Activator.CreateInstance(type);
             c.gameObject = this;
             comps.Add(c);
-            if (!World.loading && c is Behaviour b && activeInHierarchy) { b.awoken = true; World.Call(b, "Awake"); World.Enable(b); }
+            if (!World.loading && c is Behaviour b && activeInHierarchy) World.Wake(b);
             return c;
         }
 

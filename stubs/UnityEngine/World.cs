@@ -119,11 +119,16 @@ namespace UnityEngine
             if (!go.activeInHierarchy) return;
             foreach (var c in go.comps.ToList())
             {
-                if (!(c is Behaviour b) || b.destroyed || !go.activeInHierarchy) continue;
-                if (!b.awoken) { b.awoken = true; Call(b, "Awake"); }
-                Enable(b);
+                if (c is Behaviour b && !b.destroyed && go.activeInHierarchy) Wake(b);
             }
             foreach (var child in go.transform.children.ToList()) Activate(child.gameObject);
+        }
+
+        /// <summary>Awake the first time, then OnEnable when enabled.</summary>
+        internal static void Wake(Behaviour b)
+        {
+            if (!b.awoken) { b.awoken = true; Call(b, "Awake"); }
+            Enable(b);
         }
 
         internal static void Enable(Behaviour b)
