@@ -13,12 +13,15 @@ public static class Host
 {
     public const float Frame = 1f / 60;
 
-    /// <summary>Empties the world, opens the save file and loads scene "main", then runs one frame.</summary>
+    /// <summary>Empties the world, opens the save file, brings up the services' scene for a frame, then loads scene "main" and runs one frame.</summary>
     public static void Start(string saveFile)
     {
         World.Clear();
         ObscuredPrefs.FilePath = saveFile;
+        World.RegisterScene("services", MainScene.BuildServices);
         World.RegisterScene("main", MainScene.Build);
+        World.Load("services");
+        World.Step(Frame);
         World.Load("main");
         World.Step(Frame);
     }

@@ -18,14 +18,19 @@ public static class MainScene
     static readonly string[] GunNames = { "N-17", "KA-46", "STR-7", "TANG", "Loo2", "BTS2", "10GRAM", "Rich's", "Master's" };
     static readonly int[] GunDamage = { 20, 400, 1000, 1500, 3000, 5000, 10000, 10000, 100000 };
 
-    public static void Build()
+    /// <summary>The first scene, before "main": the services that keep themselves across loads.</summary>
+    public static void BuildServices()
     {
-        Go("Main Camera").AddComponent<Camera>().backgroundColor = new Color(0.1f, 0.1f, 0.15f);
-        var admob = Go("AdmobService").AddComponent<AdmobService>();
         Go("FirebaseService").AddComponent<FirebaseService>();
         Go("Firebase").AddComponent<Firebase>();
         Go("GooglePlay").AddComponent<GooglePlay>();
         Go("BigInt").AddComponent<BigInt>();
+    }
+
+    public static void Build()
+    {
+        Go("Main Camera").AddComponent<Camera>().backgroundColor = new Color(0.1f, 0.1f, 0.15f);
+        var admob = Go("AdmobService").AddComponent<AdmobService>();
 
         var coin = Go("Coin", null, false);
         coin.AddComponent<Image>().color = new Color(1f, 0.85f, 0.2f);
