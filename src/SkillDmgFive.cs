@@ -159,7 +159,7 @@ public class SkillDmgFive : MonoBehaviour
                 text_timmer.gameObject.SetActive(false);
                 goImgClock.SetActive(false);
                 // Lets other buttons redraw now that gems and mode state may allow new purchases.
-                InGameUIManager.Instance.ButtonsUpdate();
+                if (InGameUIManager.Instance != null) InGameUIManager.Instance.ButtonsUpdate();
 
                 yield break;                                                        //코루틴 끝 
             }

@@ -47,6 +47,24 @@ public class SkillTests
     }
 
     [Fact]
+    public void AFiveHitModeThatRanOutWhileTheGameWasClosedEndsAtStart()
+    {
+        Game.Start(("I_jam", 1000), ("I_skillFiveHitCout", 1));
+        Game.Tap("btn_skillUpgrade");
+        Game.Tap("SkillDmgFive/btn_upgrade");
+        ObscuredPrefs.SetString("TimeFiveMode", DateTime.Now.AddMinutes(-1).ToString());
+
+        InGameUIManager.Instance = null; // a new process: no UI until the chain's last step
+        Game.Restart();
+        Assert.Empty(World.Errors);
+        Assert.False(SkillManager.Instance.isSkillFiveHitMode);
+        Game.Tap("btn_skillUpgrade");
+        Assert.Equal("400", Game.Text("SkillDmgFive/text_Price"));
+        Game.Tap("SkillDmgFive/btn_upgrade");
+        Assert.Equal(1000 - 100 - 400, Game.Data.i_jam);
+    }
+
+    [Fact]
     public void LeadershipCostsGemsAndEveryFourthLevelAnAd()
     {
         Game.Start(("I_jam", 1500));
