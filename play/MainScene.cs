@@ -47,6 +47,7 @@ public static class MainScene
         var sound = Script<SoundManager>("SoundManager", null, false);
         sound.effectChannel = Many<AudioSource>("effectChannel", sound, 5).ToList();
         sound.bgmChannel.clip = Resources.LoadAll<AudioClip>("Sounds/BGM/").FirstOrDefault();
+        sound.bgmChannel.loop = true;
 
         var ads = Script<AdsMode>("AdsMode", null, false);
         OnClick(ads.btn_doubleMode, () => admob.GetBtnRewardVideoUnity(0));

@@ -18,6 +18,7 @@ public class StartTests
         Assert.True(Game.Shown("UI/goTapFireEnemy"));
         Assert.False(Game.Shown("UI/goTapFireBoss"));
         Assert.Equal(1, Game.Data.i_login_count);
+        Assert.True(SoundManager.Instance.bgmChannel.isPlaying);
         Assert.Empty(World.Errors);
     }
 

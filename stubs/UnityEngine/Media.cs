@@ -39,10 +39,16 @@ namespace UnityEngine
     {
         public AudioClip clip;
         public float volume = 1f;
+        /// <summary>A looping source plays until it is stopped.</summary>
+        public bool loop;
+        /// <summary>Plays the clip each time the source is enabled.</summary>
+        public bool playOnAwake = true;
         double endsAt = -1;
 
-        /// <summary>True until the clip's length has passed since Play.</summary>
-        public bool isPlaying { get { return clip != null && World.realTime < endsAt; } }
+        /// <summary>True until the clip's length has passed since Play, or until Stop when it loops.</summary>
+        public bool isPlaying { get { return clip != null && (loop ? endsAt >= 0 : World.realTime < endsAt); } }
+
+        void OnEnable() { if (playOnAwake) Play(); }
 
         public void Play()
         {
