@@ -51,12 +51,6 @@ public static class Host
         return "tapped " + PathOf(button.gameObject);
     }
 
-    /// <summary>The text of the one active Text whose path ends with name (null when there is none).</summary>
-    public static string TextOf(string name)
-    {
-        return UnityEngine.Object.FindObjectsOfType<Text>(false).FirstOrDefault(t => Named(t.gameObject, name))?.text;
-    }
-
     /// <summary>Every active Text with its text and every active Button, under the objects named so or everywhere.</summary>
     public static IEnumerable<string> Show(string name = null)
     {

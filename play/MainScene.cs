@@ -240,6 +240,7 @@ public static class MainScene
 
         var tutorial = Script<Tutorial>("Tutorial", ui, true, t => t.btn_UpgradePos = upgrade.btn_upgrade.GetComponent<RectTransform>());
         OnClick(tutorial.btn_Upgrade, upgrade.GetButtonUpgrade);
+        Move(tutorial.btn_Upgrade, tutorial.txtUpgeadePrice);
         tutorial.rtTxtTap.AddComponent<Text>().text = "TAP!";
         tutorial.upgrade.text = "Upgrade!";
 

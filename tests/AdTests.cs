@@ -42,25 +42,15 @@ public class AdTests
         Game.Start();
         Game.Tap("btn_doubleMode");
         Game.Tap("btn_AutoMode");
-        ObscuredPrefs.SetString("StrTimeAutoMode", DateTime.Now.AddSeconds(-5).ToString());
+        ObscuredPrefs.SetString("StrTimeDoubleMode", DateTime.Now.AddSeconds(-5).ToString());
 
         Game.Restart();
         Game.Wait(0.5f);
 
-        Assert.True(AdsMode.Instance.isTimeDoubleMode);
-        Assert.True(Game.Shown("goGunLeft_0"));
-        Assert.False(AdsMode.Instance.isAutoShootMode);
-        Assert.False(ObscuredPrefs.GetBool("IsAutoShootMode"));
-        Assert.True(Game.Shown("goIconAutoModeAd"));
-    }
-
-    [Fact]
-    public void AnExpiredDoubleModeEndsOnRestartAndHidesTheSecondGun()
-    {
-        Game.Start(("IsTimeDoubleMode", true), ("StrTimeDoubleMode", DateTime.Now.AddMinutes(-1).ToString()));
-        Game.Wait(0.5f);
-
+        Assert.True(AdsMode.Instance.isAutoShootMode);
+        Assert.EndsWith("can't be tapped now", Host.Tap("btn_AutoMode"));
         Assert.False(AdsMode.Instance.isTimeDoubleMode);
+        Assert.False(ObscuredPrefs.GetBool("IsTimeDoubleMode"));
         Assert.False(Game.Shown("goGunLeft_0"));
         Assert.True(Game.Shown("goGunRight_0"));
         Assert.EndsWith("tapped AdsMode/btn_doubleMode", Host.Tap("btn_doubleMode"));

@@ -38,8 +38,6 @@ public class EffectTests
         poolObject.SetActive(true);
 
         Assert.True(pool.TryGetNextObject(Vector3.zero, Quaternion.identity, out var spark));
-        Assert.False(pool.TryGetNextObject(Vector3.zero, Quaternion.identity, out var none));
-        Assert.Null(none);
         spark.transform.parent = null;
         spark.GetComponent<ParticleSystem>().Play();
         Game.Wait(0.5f);

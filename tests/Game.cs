@@ -45,14 +45,23 @@ public static class Game
         World.Step(Host.Frame);
     }
 
-    public static string Text(string name) { return Host.TextOf(name); }
+    /// <summary>The text of the first active Text whose path ends with name (null when there is none).</summary>
+    public static string Text(string name)
+    {
+        return UnityEngine.Object.FindObjectsOfType<UnityEngine.UI.Text>(false).FirstOrDefault(t => Named(t.gameObject, name))?.text;
+    }
 
     public static void Wait(float seconds) { World.Run(seconds); }
 
     public static GameObject Object(string name)
     {
         return UnityEngine.Object.FindObjectsOfType<Transform>(true).Select(t => t.gameObject)
-            .Single(g => Host.PathOf(g) == name || Host.PathOf(g).EndsWith("/" + name));
+            .Single(g => Named(g, name));
+    }
+
+    static bool Named(GameObject go, string name)
+    {
+        return Host.PathOf(go) == name || Host.PathOf(go).EndsWith("/" + name);
     }
 
     public static bool Shown(string name) { return Object(name).activeInHierarchy; }

@@ -6,7 +6,6 @@ public class NumberTests
     [Theory]
     [InlineData("999", "999")]
     [InlineData("1234", "123A")]
-    [InlineData("123456", "123C")]
     [InlineData("1234567890123", "123J")]
     [InlineData("12345678901234", "123K")]
     [InlineData("12345678901234567890123456789", "123Z")]

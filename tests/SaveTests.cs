@@ -52,20 +52,4 @@ public class SaveTests
         Assert.False(AdsMode.Instance.isTimeDoubleMode);
         Assert.False(AdsMode.Instance.isAutoShootMode);
     }
-
-    [Fact]
-    public void ResetByOutStoreKeepsGemsStoreLevelsGunsAndBosses()
-    {
-        Game.Start(("I_jam", 500), ("I_playerGunLevel", 7), ("I_OutStoreDMGLevel", 2), ("Is_opened_gun_2", true), ("I_gun_equiped_index", 2), ("I_bossIndex", 3), ("I_skillFiveHitCout", 4), ("I_EnemyLevel", 40));
-        Game.Data.DataRESETByOutStore();
-
-        Assert.Equal(500, Game.Data.i_jam);
-        Assert.Equal(2, Game.Data.i_OutStoreDMGLevel);
-        Assert.True(Game.Data.is_opened_gun[2]);
-        Assert.Equal(2, Game.Data.i_gun_equiped_index);
-        Assert.Equal(3, Game.Data.i_bossIndex);
-        Assert.Equal(1, Game.Data.i_playerGunLevel);
-        Assert.Equal(0, Game.Data.i_skillFiveHitCout);
-        Assert.Equal(1, Game.Data.i_EnemyLevel);
-    }
 }

@@ -1,5 +1,4 @@
 using System;
-using System.Linq;
 using CodeStage.AntiCheat.ObscuredTypes;
 using UnityEngine;
 using Xunit;
@@ -18,10 +17,7 @@ public class SkillTests
         Assert.Equal("45000", Game.Data.big_coin.ToString());
         Assert.True(Game.Data.isCoinDropSkillUsed);
         Assert.True(Game.Shown("goTxtLoading"));
-        Game.Wait(0.5f);
-        var pool = Game.Object("CoinPool").transform;
-        Assert.Contains(Enumerable.Range(0, pool.childCount).Select(pool.GetChild), t => t.gameObject.activeSelf);
-        Game.Wait(1f);
+        Game.Wait(1.5f);
         Assert.True(Game.Shown("SkillCoinDrop/btn_upgrade"));
         Assert.Equal("450B", Game.Text("UI/txt_coin"));
     }

@@ -13,7 +13,8 @@ public class StoreTests
     [Fact]
     public void GoOutResetsTheRunAndOpensTheStoreAfterLoading()
     {
-        Game.Start(("I_jam", 300), ("I_playerGunLevel", 9), ("I_assistFireLevel", 2), ("I_EnemyLevel", 14), ("I_EnemySpawnIndex", 14), ("Str_savedata_coin", "5000"));
+        Game.Start(("I_jam", 300), ("I_playerGunLevel", 9), ("I_assistFireLevel", 2), ("I_EnemyLevel", 14), ("I_EnemySpawnIndex", 14), ("Str_savedata_coin", "5000"),
+            ("I_OutStoreDMGLevel", 2), ("Is_opened_gun_2", true), ("I_gun_equiped_index", 2), ("I_bossIndex", 3), ("I_skillFiveHitCout", 4));
         Game.Tap("btn_goOut");
         Assert.True(Game.Shown("GoOut/rtPopup"));
         Game.Tap("btn_exit");
@@ -25,7 +26,12 @@ public class StoreTests
         Assert.Equal(1, Game.Data.i_playerGunLevel);
         Assert.Equal(0, Game.Data.i_assistFireLevel);
         Assert.Equal(1, Game.Data.i_EnemyLevel);
+        Assert.Equal(0, Game.Data.i_skillFiveHitCout);
         Assert.Equal(300, Game.Data.i_jam);
+        Assert.Equal(2, Game.Data.i_OutStoreDMGLevel);
+        Assert.True(Game.Data.is_opened_gun[2]);
+        Assert.Equal(2, Game.Data.i_gun_equiped_index);
+        Assert.Equal(3, Game.Data.i_bossIndex);
         Assert.True(Game.Data.isOutStoreNow);
 
         Game.Wait(0.6f);

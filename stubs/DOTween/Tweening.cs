@@ -75,11 +75,10 @@ namespace DG.Tweening
         static readonly List<Tween> tweens = new List<Tween>();
 
         /// <summary>Stops every tween of the target; with complete, jumps each to its end first.</summary>
-        public static int Kill(object targetOrId, bool complete = false)
+        public static void Kill(object targetOrId, bool complete = false)
         {
             var found = tweens.Where(t => !t.killed && ReferenceEquals(t.target, targetOrId)).ToList();
             foreach (var t in found) { if (complete) t.Complete(); else t.killed = true; }
-            return found.Count;
         }
 
         internal static Tweener To<T>(object target, Func<T> get, Action<T> set, T end, float duration, Func<T, T, float, T> lerp)
@@ -122,7 +121,7 @@ namespace DG.Tweening
         public static Tweener DOScale(this Transform t, Vector3 endValue, float duration) { return DOTween.To(t, () => t.localScale, v => t.localScale = v, endValue, duration, Vector3.Lerp); }
         public static Tweener DOScale(this Transform t, float endValue, float duration) { return t.DOScale(Vector3.one * endValue, duration); }
         public static Tweener DOMove(this Transform t, Vector3 endValue, float duration, bool snapping = false) { return DOTween.To(t, () => t.position, v => t.position = v, endValue, duration, Vector3.Lerp); }
-        public static Tweener DOLocalMove(this Transform t, Vector3 endValue, float duration, bool snapping = false) { return DOTween.To(t, () => t.localPosition, v => t.localPosition = v, endValue, duration, Vector3.Lerp); }
+        public static Tweener DOLocalMove(this Transform t, Vector3 endValue, float duration) { return DOTween.To(t, () => t.localPosition, v => t.localPosition = v, endValue, duration, Vector3.Lerp); }
         public static Tweener DORotate(this Transform t, Vector3 endValue, float duration) { return DOTween.To(t, () => t.eulerAngles, v => t.eulerAngles = v, endValue, duration, Vector3.Lerp); }
 
         /// <summary>Scale swings around its start by punch, vibrato times, fading out to the start.</summary>
@@ -138,6 +137,6 @@ namespace DG.Tweening
         public static Tweener DOAnchorPosY(this RectTransform t, float endValue, float duration) { return DOTween.To(t, () => t.anchoredPosition.y, y => t.anchoredPosition = new Vector2(t.anchoredPosition.x, y), endValue, duration, Lerp); }
 
         /// <summary>Stops the tweens of this target; with complete, each jumps to its end first.</summary>
-        public static int DOKill(this Component target, bool complete = false) { return DOTween.Kill(target, complete); }
+        public static void DOKill(this Component target, bool complete = false) { DOTween.Kill(target, complete); }
     }
 }

@@ -20,14 +20,10 @@ namespace ScottGarland
         public static bool operator >(BigInteger a, BigInteger b) { return a.value > b.value; }
         public static bool operator <=(BigInteger a, BigInteger b) { return a.value <= b.value; }
         public static bool operator >=(BigInteger a, BigInteger b) { return a.value >= b.value; }
-        public static bool operator ==(BigInteger a, BigInteger b) { return a.value == b.value; }
-        public static bool operator !=(BigInteger a, BigInteger b) { return a.value != b.value; }
 
         /// <summary>-1, 0 or 1 as a is less than, equal to or greater than b.</summary>
         public static int Compare(BigInteger a, BigInteger b) { return System.Math.Sign(a.value.CompareTo(b.value)); }
 
-        public override bool Equals(object obj) { return obj is BigInteger b && b.value == value; }
-        public override int GetHashCode() { return value.GetHashCode(); }
         public override string ToString() { return value.ToString(); }
     }
 }

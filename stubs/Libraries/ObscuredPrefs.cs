@@ -15,7 +15,6 @@ namespace CodeStage.AntiCheat.ObscuredTypes
         /// <summary>The save file; setting it loads what the file holds (nothing when it is missing).</summary>
         public static string FilePath
         {
-            get { return file; }
             set
             {
                 file = value;

@@ -12,12 +12,10 @@ namespace SA.CrossPlatform.InApp
     {
         internal UM_Transaction(string productId, UM_TransactionState state, SA_Error error)
         {
-            Id = Guid.NewGuid().ToString("N");
             ProductId = productId;
             State = state;
             Error = error;
         }
-        public string Id { get; }
         public string ProductId { get; }
         public UM_TransactionState State { get; }
         public SA_Error Error { get; }

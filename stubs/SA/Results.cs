@@ -15,6 +15,5 @@ namespace SA.CrossPlatform
         public SA_Result(SA_Error error = null) { Error = error; }
         public SA_Error Error { get; }
         public bool IsSucceeded { get { return Error == null; } }
-        public bool IsFailed { get { return Error != null; } }
     }
 }

@@ -88,7 +88,6 @@ namespace UnityEngine
         public bool activeSelf { get; internal set; } = true;
         public GameObject gameObject { get { return this; } }
 
-        public GameObject() : this("New Game Object") { }
         public GameObject(string name)
         {
             this.name = name;
