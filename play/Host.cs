@@ -31,7 +31,8 @@ public static class Host
         return go.transform.parent == null ? go.name : PathOf(go.transform.parent.gameObject) + "/" + go.name;
     }
 
-    static bool Named(GameObject go, string name)
+    /// <summary>True when the object's path is name or ends with "/" + name.</summary>
+    public static bool Named(GameObject go, string name)
     {
         var path = PathOf(go);
         return path == name || path.EndsWith("/" + name);

@@ -48,7 +48,7 @@ public static class Game
     /// <summary>The text of the first active Text whose path ends with name (null when there is none).</summary>
     public static string Text(string name)
     {
-        return UnityEngine.Object.FindObjectsOfType<UnityEngine.UI.Text>(false).FirstOrDefault(t => Named(t.gameObject, name))?.text;
+        return UnityEngine.Object.FindObjectsOfType<UnityEngine.UI.Text>(false).FirstOrDefault(t => Host.Named(t.gameObject, name))?.text;
     }
 
     public static void Wait(float seconds) { World.Run(seconds); }
@@ -56,12 +56,7 @@ public static class Game
     public static GameObject Object(string name)
     {
         return UnityEngine.Object.FindObjectsOfType<Transform>(true).Select(t => t.gameObject)
-            .Single(g => Named(g, name));
-    }
-
-    static bool Named(GameObject go, string name)
-    {
-        return Host.PathOf(go) == name || Host.PathOf(go).EndsWith("/" + name);
+            .Single(g => Host.Named(g, name));
     }
 
     public static bool Shown(string name) { return Object(name).activeInHierarchy; }
