@@ -44,6 +44,7 @@ public class AdmobService : MonoBehaviour
 		{
 			if (unityResult.IsSucceeded)
 			{
+				ready_unity = true;
 				Debug.Log("RewardedAds loaded");
 			}
 			else
@@ -53,7 +54,7 @@ public class AdmobService : MonoBehaviour
 			}
 		});
 		// IsReady is read right after Load is requested, so it may still hold the state from
-		// before this load; the flag catches up on the next call.
+		// before this load; the load's callback sets the flag once the ad is in.
 		ready_unity = client_unity.RewardedAds.IsReady;
 	}
 	
@@ -63,6 +64,7 @@ public class AdmobService : MonoBehaviour
 		{
 			if (result.IsSucceeded)
 			{
+				ready_nonreward = true;
 				Debug.Log("NonRewardedAds loaded");
 			}
 			else

@@ -125,11 +125,11 @@ public class EnemyManager : MonoBehaviour
         if (GameDataManager.Instance.i_EnemySpawnIndex > 70) { GameDataManager.Instance.i_EnemySpawnIndex -= 70; GameDataManager.Instance.DataSaveEnemy(); }
         BGcolorUpdate();
 
-        // Leaves the previous index active so its death tween in DecayDeadEnemy can finish and
-        // deactivate it.
+        // Leaves the previous index (70 after the wrap to 1) active so its death tween in
+        // DecayDeadEnemy can finish and deactivate it.
         for (int i = 0; i < goEnemy.Length; i++)
         {
-            if (i != GameDataManager.Instance.i_EnemySpawnIndex && i != GameDataManager.Instance.i_EnemySpawnIndex - 1)
+            if (i != GameDataManager.Instance.i_EnemySpawnIndex && i != (GameDataManager.Instance.i_EnemySpawnIndex == 1 ? 70 : GameDataManager.Instance.i_EnemySpawnIndex - 1))
             {
                 if (goEnemy[i].activeSelf) goEnemy[i].SetActive(false);
             }
@@ -381,9 +381,9 @@ public class EnemyManager : MonoBehaviour
         // Keeps the gun's own y and sits it 55 units left of the target dot.
         Vector3 moveVec = new Vector2(img_ui_enemyDot[index].GetComponent<RectTransform>().localPosition.x - 55f, img_ui_playerGun.GetComponent<RectTransform>().localPosition.y);
 
-        // Position 10 snaps instead of tweening, so the gun does not slide back across the bar
+        // Position 1 snaps instead of tweening, so the gun does not slide back across the bar
         // when the next floor begins.
-        if (index == 9) { img_ui_playerGun.GetComponent<RectTransform>().localPosition = moveVec; return; }
+        if (index == 0) { img_ui_playerGun.GetComponent<RectTransform>().localPosition = moveVec; return; }
         img_ui_playerGun.GetComponent<RectTransform>().DOAnchorPos(moveVec, 0.15f);
     }
 
@@ -440,8 +440,8 @@ public class EnemyManager : MonoBehaviour
         txt_floorClear.GetComponent<RectTransform>().DOScale(1f, 0.4f).SetEase(Ease.OutBounce);
 
         // Shown rewards are level² x 500 coins and level x 10 gems, the ad column ten times that;
-        // the int product is computed before the BigInteger cast.
-        BigInteger rewardCoin = (BigInteger)(GameDataManager.Instance.i_EnemyLevel * GameDataManager.Instance.i_EnemyLevel * 500);
+        // the level is cast to BigInteger before the product, so a high level cannot overflow it.
+        BigInteger rewardCoin = (BigInteger)GameDataManager.Instance.i_EnemyLevel * GameDataManager.Instance.i_EnemyLevel * 500;
         int rewardJam = GameDataManager.Instance.i_EnemyLevel * 10;
 
         txt_floorRewardCoin.text = BigInt.Tostringbig(rewardCoin);
@@ -454,10 +454,9 @@ public class EnemyManager : MonoBehaviour
     public void GetBtnNormalReward()
     {
         SoundManager.Instance.PlayEffect("normal_button");
-        BigInteger rewardCoin = (BigInteger)(GameDataManager.Instance.i_EnemyLevel * GameDataManager.Instance.i_EnemyLevel * 500);
-        // Paid gems are level x 5, half the level x 10 the popup shows; coins match the shown
-        // amount.
-        int rewardJam = GameDataManager.Instance.i_EnemyLevel * 5;
+        BigInteger rewardCoin = (BigInteger)GameDataManager.Instance.i_EnemyLevel * GameDataManager.Instance.i_EnemyLevel * 500;
+        // Paid coins and gems match the shown amounts.
+        int rewardJam = GameDataManager.Instance.i_EnemyLevel * 10;
 
         GameDataManager.Instance.big_coin += rewardCoin;
         GameDataManager.Instance.i_jam += rewardJam;
@@ -472,10 +471,10 @@ public class EnemyManager : MonoBehaviour
         {
             FirebaseService.Instance.SendFirebaseLog("Watch_RV_FloorReward");
         }
-        // Ad reward pays ten times the normal coins and level x 50 gems, matching the ad column
+        // Ad reward pays ten times the normal coins and level x 100 gems, matching the ad column
         // shown.
-        BigInteger rewardCoin = (BigInteger)(GameDataManager.Instance.i_EnemyLevel * GameDataManager.Instance.i_EnemyLevel * 500 * 10);
-        int rewardJam = GameDataManager.Instance.i_EnemyLevel * 50;
+        BigInteger rewardCoin = (BigInteger)GameDataManager.Instance.i_EnemyLevel * GameDataManager.Instance.i_EnemyLevel * 500 * 10;
+        int rewardJam = GameDataManager.Instance.i_EnemyLevel * 100;
 
         GameDataManager.Instance.big_coin += rewardCoin;
         GameDataManager.Instance.i_jam += rewardJam;

@@ -40,7 +40,8 @@ public class SkillCoinDrop : MonoBehaviour
 
     public Image img_RewardIcon;                 //보상 시 나오는 이미지들.
     /// <summary>
-    /// Not persisted itself; only the target time is saved, so after a restart this starts false.
+    /// Not persisted itself; OnEnable sets it while a saved target time exists, and the timer clears
+    /// it once that time has passed.
     /// </summary>
     bool isLoadingTime = false;                  //보상 버튼은 광고를 짦은 간격으로 보지 못하게 쿨타임을 갖는다. 
     public Text text_TimeRewardLoading;
@@ -62,6 +63,7 @@ public class SkillCoinDrop : MonoBehaviour
     private void OnEnable()
     {
         Instance = this;
+        isLoadingTime = ObscuredPrefs.GetString("TimeRewardLoading") != "";
         SkillCoinDropButtonSetting();
         RewardButtonUpdate();
     }
@@ -225,11 +227,10 @@ public class SkillCoinDrop : MonoBehaviour
     {
         i_jamPrice = GameDataManager.Instance.i_EnemyLevel * 2 * 5;
 
-        // The product is evaluated in the type of i_EnemyLevel before reaching BigInteger, so a
-        // large level can overflow.
-        big_coinValue = ((GameDataManager.Instance.i_EnemyLevel) * GameDataManager.Instance.i_EnemyLevel) * 5000; //지급할 코인 값 예) 적 레벨^2 * 5000.
+        // The level is cast to BigInteger before the product, so a large level cannot overflow it.
+        big_coinValue = ((BigInteger)GameDataManager.Instance.i_EnemyLevel * GameDataManager.Instance.i_EnemyLevel) * 5000; //지급할 코인 값 예) 적 레벨^2 * 5000.
 
-        // A negative result from that overflow is replaced by a fixed large amount.
+        // A negative result is replaced by a fixed large amount.
         if (big_coinValue < 0) big_coinValue = 10000000000000000000;
         text_coinValue.text = BigInt.Tostringbig(big_coinValue);
     }

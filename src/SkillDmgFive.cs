@@ -158,6 +158,7 @@ public class SkillDmgFive : MonoBehaviour
                 text_Price.gameObject.SetActive(true);
                 text_timmer.gameObject.SetActive(false);
                 goImgClock.SetActive(false);
+                ButtonSetting();
                 // Lets other buttons redraw now that gems and mode state may allow new purchases.
                 if (InGameUIManager.Instance != null) InGameUIManager.Instance.ButtonsUpdate();
 

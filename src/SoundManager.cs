@@ -18,11 +18,15 @@ public class SoundManager : MonoBehaviour
     public bool isBGMOn;
     private void Awake()
     {
-        // Only the first instance is kept as Instance, but every instance still loads clips and is
-        // kept across scenes.
+        // Only the first instance is kept; a later copy (the scene loaded again) destroys itself.
         if (Instance == null)
         {
             Instance = this;
+        }
+        else
+        {
+            Destroy(gameObject);
+            return;
         }
         bgmDic = new Dictionary<string, AudioClip>();
         effectDic = new Dictionary<string, AudioClip>();
@@ -91,11 +95,11 @@ public class SoundManager : MonoBehaviour
             bgmChannel.volume = 1;
             bgmChannel.Play();
         }
-        // With music on, volume jumps to 1 at once; with it off the music is stopped again
-        // straight away.
+        // With music on, an unfaded start is at full volume; with it off the music is stopped
+        // again straight away.
         if (isBGMOn) 
         {
-            bgmChannel.volume = 1;
+            if (!_isFade) bgmChannel.volume = 1;
             return;
         }
         StopBGM(false, 1f);
@@ -133,7 +137,7 @@ public class SoundManager : MonoBehaviour
         // returned.
         for (int i = 0; i < effectChannel.Count; i++)
         {
-            if (!effectChannel[i].isPlaying || effectChannel[i] == null)
+            if (effectChannel[i] != null && !effectChannel[i].isPlaying)
             {
                 effectChannel[i].clip = effectDic[_keyName];
                 effectChannel[i].Play();

@@ -95,7 +95,7 @@ public class SuperManager : MonoBehaviour
     {
         if (goGunManager != null)
         {
-            if (!goGunManager.activeSelf)
+            if (goGunManager.activeSelf)
             {
                 goGunManager.SetActive(false);
             }

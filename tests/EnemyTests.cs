@@ -73,7 +73,7 @@ public class EnemyTests
         var coins = Game.Data.big_coin;
         Game.Tap("btn_normalReward");
         Assert.Equal((coins + 60500).ToString(), Game.Data.big_coin.ToString());
-        Assert.Equal(1000 + 18 + 55, Game.Data.i_jam);
+        Assert.Equal(1000 + 18 + 110, Game.Data.i_jam);
         Game.Wait(0.5f);
         Assert.False(Game.Shown("rtPopupFloorClear"));
     }
@@ -81,15 +81,17 @@ public class EnemyTests
     [Fact]
     public void TheFloorAdRewardPaysTenTimesTheCoins()
     {
-        Game.Start(("I_EnemyLevel", 20), ("I_EnemySpawnIndex", 20), ("I_DungeonFloor", 2), ("I_playerGunLevel", 300));
+        Game.Start(("I_EnemyLevel", 700), ("I_EnemySpawnIndex", 20), ("I_DungeonFloor", 70));
+        EnemyManager.Instance.i_enemyHP = 1;
         Game.Tap("goTapFireEnemy");
         Game.Wait(1f);
         Game.Tap("rtBtnChestBox");
         var coins = Game.Data.big_coin;
+        var jam = Game.Data.i_jam;
         Game.Tap("rt_pu_btnAds");
 
-        Assert.Equal((coins + 21 * 21 * 500 * 10).ToString(), Game.Data.big_coin.ToString());
-        Assert.Equal(36 + 21 * 50, Game.Data.i_jam);
+        Assert.Equal((coins + 701L * 701 * 500 * 10).ToString(), Game.Data.big_coin.ToString());
+        Assert.Equal(jam + 701 * 100, Game.Data.i_jam);
         Assert.True(Game.Logged("Watch_RV_FloorReward"));
     }
 

@@ -20,6 +20,11 @@ public class SkillTests
         Game.Wait(1.5f);
         Assert.True(Game.Shown("SkillCoinDrop/btn_upgrade"));
         Assert.Equal("450B", Game.Text("UI/txt_coin"));
+
+        Game.Data.i_EnemyLevel = 1000;
+        Game.Tap("btn_gunUpgrade");
+        Game.Tap("btn_skillUpgrade");
+        Assert.Equal("500G", Game.Text("SkillCoinDrop/text_coinValue"));
     }
 
     [Fact]
@@ -40,6 +45,8 @@ public class SkillTests
         Assert.False(SkillManager.Instance.isSkillFiveHitMode);
         Assert.True(Game.Shown("SkillDmgFive/text_Price"));
         Assert.False(Game.Shown("text_timmer"));
+        Assert.Equal("100", Game.Text("SkillDmgFive/text_Price"));
+        Assert.EndsWith("can't be tapped now", Host.Tap("SkillDmgFive/btn_upgrade"));
     }
 
     [Fact]
@@ -105,6 +112,9 @@ public class SkillTests
         Assert.Equal(600, Game.Data.i_jam);
         Assert.Equal("Wait... >", Game.Text("text_rewardCoinValue"));
         Assert.Equal("2 : 59", Game.Text("text_TimeRewardLoading"));
+        Assert.EndsWith("can't be tapped now", Host.Tap("SkillCoinDrop/btn_Reward"));
+        Game.Restart();
+        Game.Tap("btn_skillUpgrade");
         Assert.EndsWith("can't be tapped now", Host.Tap("SkillCoinDrop/btn_Reward"));
 
         // The skill tab refresh reads the saved end of the cooldown again.

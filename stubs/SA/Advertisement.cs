@@ -1,6 +1,6 @@
 // Stand-in for the cross-platform ads service (SA.CrossPlatform.Advertisement), written for this project;
-// not the plug-in's code. No ad network here: Initialize and Load succeed, a rewarded ad "plays" to
-// the end, a non-rewarded one closes; each prints a line.
+// not the plug-in's code. No ad network here: Initialize succeeds, Load succeeds in the next frame (as a
+// network load finishes later), a rewarded ad "plays" to the end, a non-rewarded one closes; each prints a line.
 using System;
 
 namespace SA.CrossPlatform.Advertisement
@@ -31,7 +31,7 @@ namespace SA.CrossPlatform.Advertisement
     {
         /// <summary>True after a load, until the ad is shown.</summary>
         public bool IsReady { get; private set; }
-        public void Load(Action<SA_Result> callback) { IsReady = true; callback(new SA_Result()); }
+        public void Load(Action<SA_Result> callback) { UnityEngine.World.Later(() => { IsReady = true; callback(new SA_Result()); }); }
         public void Show(Action<UM_RewardedAdsResult> callback)
         {
             IsReady = false;
@@ -43,7 +43,7 @@ namespace SA.CrossPlatform.Advertisement
     public class UM_NonRewardedAds
     {
         public bool IsReady { get; private set; }
-        public void Load(Action<SA_Result> callback) { IsReady = true; callback(new SA_Result()); }
+        public void Load(Action<SA_Result> callback) { UnityEngine.World.Later(() => { IsReady = true; callback(new SA_Result()); }); }
         public void Show(Action closed)
         {
             IsReady = false;

@@ -14,6 +14,7 @@ namespace UnityEngine
         internal static readonly List<Coroutine> coroutines = new List<Coroutine>();
         static readonly List<(MonoBehaviour owner, string method, double at)> invokes = new List<(MonoBehaviour, string, double)>();
         static readonly List<(Object target, double at)> destroys = new List<(Object, double)>();
+        static readonly List<Action> laters = new List<Action>();
         static readonly Dictionary<string, Action> scenes = new Dictionary<string, Action>();
         static readonly Dictionary<(Type, string), MethodInfo> methods = new Dictionary<(Type, string), MethodInfo>();
         static string pendingScene;
@@ -54,6 +55,7 @@ namespace UnityEngine
             foreach (var c in coroutines.ToList())
                 if (!c.done && (c.waitFrame ? frame >= c.resumeFrame : time >= c.resumeAt)) c.Advance();
             coroutines.RemoveAll(c => c.done);
+            foreach (var a in laters.ToList()) { laters.Remove(a); a(); }
             while (true)
             {
                 var due = invokes.Where(i => i.at <= time).OrderBy(i => i.at).FirstOrDefault();
@@ -76,7 +78,7 @@ namespace UnityEngine
         public static void Clear()
         {
             foreach (var go in all.ToList()) { go.destroyed = true; foreach (var c in go.comps) c.destroyed = true; }
-            all.Clear(); coroutines.Clear(); invokes.Clear(); destroys.Clear(); Errors.Clear();
+            all.Clear(); coroutines.Clear(); invokes.Clear(); destroys.Clear(); laters.Clear(); Errors.Clear();
             DG.Tweening.DOTween.KillAll();
             pendingScene = null; loading = false;
             time = realTime = 0; frame = 0;
@@ -89,6 +91,9 @@ namespace UnityEngine
                 if (go.activeInHierarchy)
                     foreach (var c in go.comps.ToList()) if (c is Behaviour b) yield return b;
         }
+
+        /// <summary>Runs the action in the next frame (work that a device finishes later, such as loading an ad).</summary>
+        internal static void Later(Action action) { laters.Add(action); }
 
         internal static void Invoke(MonoBehaviour owner, string method, float delay) { invokes.Add((owner, method, time + delay)); }
 
