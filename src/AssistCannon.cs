@@ -42,6 +42,7 @@ public class AssistCannon : MonoBehaviour
     public Text text_skillAssistantSpeed;
 
     private float basicAtkValue;
+    private float f_CannonSkillDmg;
 
     public RectTransform rtBulletImg;
     public RectTransform rtGunImg;
@@ -50,13 +51,13 @@ public class AssistCannon : MonoBehaviour
     {
         // Order matters: base damage must be set before damage and price are computed from it, and
         // particles are switched off and back on before the level check decides their final state.
+        duration = 5.5f;
         BasicDmgSetting();
         AssistCannonDmgPriceSetting();
         OnOffSetting();
         InitPtcl();
 
 
-        duration = 5.5f;
         // Starting just under the interval makes the first shot come about 0.1 s after enabling
         // instead of a full cycle later.
         total = duration - 0.1f;
@@ -139,14 +140,13 @@ public class AssistCannon : MonoBehaviour
         // Damage grows with level squared on top of the gun base; price is level² * 400 + 500,000,
         // e.g. level 10 costs 540,000.
         f_CannonDmg = GameDataManager.Instance.i_assistCannonLevel * GameDataManager.Instance.i_assistCannonLevel + basicAtkValue;
-        l_lvUpPrice = GameDataManager.Instance.i_assistCannonLevel * GameDataManager.Instance.i_assistCannonLevel * 400 + 500000;
+        l_lvUpPrice = (long)GameDataManager.Instance.i_assistCannonLevel * GameDataManager.Instance.i_assistCannonLevel * 400 + 500000;
 
-        // The leadership bonus is added to the damage, so the text below shows the bonus computed
-        // on the already boosted value.
+        // The leadership bonus is added to the damage and kept for the text below.
         if (GameDataManager.Instance.i_skillLeadershipLv >= 1)
         {
-            float temp = SkillManager.Instance.SkillLeaderShip(f_CannonDmg);
-            f_CannonDmg += temp;
+            f_CannonSkillDmg = SkillManager.Instance.SkillLeaderShip(f_CannonDmg);
+            f_CannonDmg += f_CannonSkillDmg;
         }
 
 
@@ -238,7 +238,7 @@ public class AssistCannon : MonoBehaviour
         {
             text_skillDMG.gameObject.SetActive(true);
 
-            string temp_skill = BigInt.Tostringbig((int)SkillManager.Instance.SkillLeaderShip(f_CannonDmg));
+            string temp_skill = BigInt.Tostringbig((int)f_CannonSkillDmg);
             text_skillDMG.text = "+" + temp_skill;
         }
         else
@@ -273,16 +273,13 @@ public class AssistCannon : MonoBehaviour
         }
         else
         {
-            text_duration.text = duration.ToString();
-
             text_skillAssistantSpeed.gameObject.SetActive(true);
-            // Each speed level takes 0.1 s off a 6 s base, e.g. level 3 gives 5.7 s. The text
-            // above is set before duration changes, so it shows the earlier value until the next
-            // refresh.
+            // Each speed level takes 0.1 s off the 5.5 s base, e.g. level 3 gives 5.2 s.
             float temp = GameDataManager.Instance.i_skillAssistantSpeedLv * 0.1f;
             text_skillAssistantSpeed.text = "-" + temp;
 
-            duration = 6f - temp;
+            duration = 5.5f - temp;
+            text_duration.text = duration.ToString();
         }
 
     }

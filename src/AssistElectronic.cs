@@ -25,6 +25,7 @@ public class AssistElectronic : MonoBehaviour
     public GameObject goAssistElectronic;
 
     float f_ElectronicDmg;
+    float f_ElectronicSkillDmg;
 
     long l_lvUpPrice;
 
@@ -44,6 +45,7 @@ public class AssistElectronic : MonoBehaviour
     /// </summary>
     void OnEnable()
     {
+        duration = 4.5f;
         BasicDmgSetting();
 
         AssistElectronicDmgPriceSetting();
@@ -52,7 +54,6 @@ public class AssistElectronic : MonoBehaviour
 
         // Starting the timer 0.1 s short of the interval makes the first shot come about 0.1 s
         // after enabling, not a full interval later.
-        duration = 4.5f;
         total = duration - 0.1f;
 
         // Level 0 hides the gun and its particle; a purchase in GetButtonAssistElectronicLevelUp
@@ -140,7 +141,7 @@ public class AssistElectronic : MonoBehaviour
     {
         f_ElectronicDmg
             = GameDataManager.Instance.i_assistElectronicLevel * GameDataManager.Instance.i_assistElectronicLevel + basicAtkValue;
-        l_lvUpPrice = GameDataManager.Instance.i_assistElectronicLevel
+        l_lvUpPrice = (long)GameDataManager.Instance.i_assistElectronicLevel
             * GameDataManager.Instance.i_assistElectronicLevel * 220 + 100000;
 
 
@@ -149,8 +150,8 @@ public class AssistElectronic : MonoBehaviour
         // already includes it when it is shown and dealt.
         if (GameDataManager.Instance.i_skillLeadershipLv >= 1)
         {
-            float temp = SkillManager.Instance.SkillLeaderShip(f_ElectronicDmg);
-            f_ElectronicDmg += temp;
+            f_ElectronicSkillDmg = SkillManager.Instance.SkillLeaderShip(f_ElectronicDmg);
+            f_ElectronicDmg += f_ElectronicSkillDmg;
         }
 
         ButtonUpdate();
@@ -232,9 +233,8 @@ public class AssistElectronic : MonoBehaviour
             if (GameDataManager.Instance.i_skillLeadershipLv >= 1)
             {
                 text_skillDMG.gameObject.SetActive(true);
-                // Shows the bonus alone, truncated to int. f_ElectronicDmg already includes it, so
-                // this is computed on the boosted value.
-                int temp = (int)SkillManager.Instance.SkillLeaderShip(f_ElectronicDmg);
+                // Shows the bonus alone, as it was added to f_ElectronicDmg, truncated to int.
+                int temp = (int)f_ElectronicSkillDmg;
                 string temp2 = BigInt.Tostringbig(temp);
                 text_skillDMG.text = "+" + temp2;
             }
@@ -265,20 +265,18 @@ public class AssistElectronic : MonoBehaviour
                 text_atkValue.color = GameDataManager.Instance.color_normalText;
             }
 
-            // The shown duration is written before the new interval is computed, so the label lags
-            // by one refresh.
             if (GameDataManager.Instance.i_skillAssistantSpeedLv >= 1)
             {
-                text_duration.text = duration.ToString();
                 text_skillAssistantSpeed.gameObject.SetActive(true);
 
                 float temp = GameDataManager.Instance.i_skillAssistantSpeedLv * 0.1f;
 
                 text_skillAssistantSpeed.text = "-" + temp;
 
-                // Each skill level takes 0.1 s off a 5.5 s base. Level 3 gives 5.2 s. Without the
+                // Each skill level takes 0.1 s off the 4.5 s base. Level 3 gives 4.2 s. Without the
                 // skill, the interval stays at 4.5 from OnEnable.
-                duration = 5.5f - temp;
+                duration = 4.5f - temp;
+                text_duration.text = duration.ToString();
             }
             else
             {

@@ -34,6 +34,7 @@ public class AssistGunFire : MonoBehaviour
     public Text text_skillAssistantSpeed;
 
     float basicAtkValue = 0;
+    float f_FireSkillDmg;
 
     public RectTransform rtBulletImg;
     public RectTransform rtGunImg;
@@ -44,11 +45,11 @@ public class AssistGunFire : MonoBehaviour
     /// </summary>
     void OnEnable()
     {
+        duration = 4f;
         BasicDmgSetting();
 
         AssistGunFireDmgPriceSetting();
 
-        duration = 4f;
         // Starting 0.1 s short of the interval makes the first shot fire about 0.1 s after
         // enabling.
         total = duration - 0.1f;
@@ -128,15 +129,15 @@ public class AssistGunFire : MonoBehaviour
     {
         f_FireDmg
             = GameDataManager.Instance.i_assistFireLevel * GameDataManager.Instance.i_assistFireLevel + basicAtkValue;
-        l_lvUpPrice = GameDataManager.Instance.i_assistFireLevel
+        l_lvUpPrice = (long)GameDataManager.Instance.i_assistFireLevel
             * GameDataManager.Instance.i_assistFireLevel * 180 + 10000;
 
         // The leadership bonus is folded into f_FireDmg, so shown and dealt damage both include
         // it.
         if (GameDataManager.Instance.i_skillLeadershipLv >= 1)
         {
-            float temp = SkillManager.Instance.SkillLeaderShip(f_FireDmg);
-            f_FireDmg += temp;
+            f_FireSkillDmg = SkillManager.Instance.SkillLeaderShip(f_FireDmg);
+            f_FireDmg += f_FireSkillDmg;
         }
 
         ButtonUpdate();
@@ -212,9 +213,8 @@ public class AssistGunFire : MonoBehaviour
             if (GameDataManager.Instance.i_skillLeadershipLv >= 1)
             {
                 text_skillDMG.gameObject.SetActive(true);
-                // Shows only the leadership bonus, computed from the already-boosted damage and
-                // truncated to int.
-                int temp = (int)SkillManager.Instance.SkillLeaderShip(f_FireDmg);
+                // Shows only the leadership bonus that was added to the damage, truncated to int.
+                int temp = (int)f_FireSkillDmg;
                 string temp2 = BigInt.Tostringbig(temp);
                 text_skillDMG.text = "+" + temp2;
             }
@@ -245,17 +245,16 @@ public class AssistGunFire : MonoBehaviour
 
             if (GameDataManager.Instance.i_skillAssistantSpeedLv >= 1)
             {
-                // The label takes the previous duration, and the new one is set below.
-                text_duration.text = duration.ToString();
                 text_skillAssistantSpeed.gameObject.SetActive(true);
 
                 float temp = GameDataManager.Instance.i_skillAssistantSpeedLv * 0.1f;
 
                 text_skillAssistantSpeed.text = "-" + temp;
 
-                // 0.1 s less per skill level from a 5 s base. Level 2 gives 4.8 s. Without the
+                // 0.1 s less per skill level from the 4 s base. Level 2 gives 3.8 s. Without the
                 // skill, it stays 4 s from OnEnable.
-                duration = 5f - temp;
+                duration = 4f - temp;
+                text_duration.text = duration.ToString();
             }
             else
             {

@@ -28,15 +28,16 @@ public class AssistMagic : MonoBehaviour {
     public GameObject goAssistMagic;
 
     private float f_MagicDmg;
+    private float f_AddAtk;
     private long l_lvUpPrice;
 
     void OnEnable() {
+        duration = 6.5f;
         BasicDmgSetting();
         AssistMagicDmgPriceSetting();
         OnOffSetting();        
         // Re-applied on every enable; total starts 0.1s short of duration so the first cast begins
         // almost immediately after the panel appears.
-        duration = 6.5f;
         total = duration -.1f;
 
         // Level 0 means not yet bought, so the helper object stays hidden until purchase.
@@ -98,14 +99,13 @@ public class AssistMagic : MonoBehaviour {
         // gives 9 + 80000 = 80009.
         f_MagicDmg = GameDataManager.Instance.i_assistMagicianLevel* GameDataManager.Instance.i_assistMagicianLevel + basicAtkValue;
         // Price is level squared times 800 plus a flat 1,000,000; e.g. level 10 costs 80000 +
-        // 1000000 = 1,080,000. Computed in int before widening to long, so very high levels
-        // overflow.
-        l_lvUpPrice = GameDataManager.Instance.i_assistMagicianLevel * GameDataManager.Instance.i_assistMagicianLevel * 800 + 100*10000 ;
+        // 1000000 = 1,080,000. Computed in long, so very high levels do not overflow.
+        l_lvUpPrice = (long)GameDataManager.Instance.i_assistMagicianLevel * GameDataManager.Instance.i_assistMagicianLevel * 800 + 100*10000 ;
 
         // The leadership bonus is added to the stored damage, so the explosion hit and the panel
         // both include it.
         if (GameDataManager.Instance.i_skillLeadershipLv >= 1) {
-            float f_AddAtk = SkillManager.Instance.SkillLeaderShip(f_MagicDmg);
+            f_AddAtk = SkillManager.Instance.SkillLeaderShip(f_MagicDmg);
             f_MagicDmg += f_AddAtk;
         }
 
@@ -169,9 +169,8 @@ public class AssistMagic : MonoBehaviour {
 
             if (GameDataManager.Instance.i_skillLeadershipLv >= 1) {
                 text_skillDMG.gameObject.SetActive(true);
-                // Shows only the leadership bonus part, which is computed from damage that already
-                // includes the bonus.
-                string _str = BigInt.Tostringbig ((int)SkillManager.Instance.SkillLeaderShip(f_MagicDmg));
+                // Shows only the leadership bonus part that was added to the damage.
+                string _str = BigInt.Tostringbig ((int)f_AddAtk);
                 text_skillDMG.text = "+" + _str;
             } else {
                 text_skillDMG.gameObject.SetActive(false);
@@ -188,21 +187,18 @@ public class AssistMagic : MonoBehaviour {
                 text_atkValue.color = GameDataManager.Instance.color_normalText;
             }
 
-            // Duration is shown before it is reassigned, so the label lags one refresh behind the
-            // new value.
             if(GameDataManager.Instance.i_skillAssistantSpeedLv<1) {
                 text_duration.text = duration.ToString();
 
                 text_skillAssistantSpeed.gameObject.SetActive(false);
             } else {
-                text_duration.text = duration.ToString();
-
                 text_skillAssistantSpeed.gameObject.SetActive(true);
                 float f=GameDataManager.Instance.i_skillAssistantSpeedLv * 0.1f;
                 text_skillAssistantSpeed.text ="-"+f;
-                // Each assistant-speed level cuts 0.1s from a 7s base; e.g. level 5 gives 6.5s
+                // Each assistant-speed level cuts 0.1s from the 6.5s base; e.g. level 5 gives 6s
                 // between casts.
-                duration = 7f-f;
+                duration = 6.5f-f;
+                text_duration.text = duration.ToString();
             }
         }
     }

@@ -102,6 +102,22 @@ public class SkillTests
     }
 
     [Fact]
+    public void AtSpeedLevelNineEachAssistWeaponFiresEvery09SecondsSoonerThanItsBase()
+    {
+        // Hits are heard after the first shot (0.1 s in, plus the cannon's and the magic's flight),
+        // then every 4 - 0.9, 4.5 - 0.9, 5.5 - 0.9 and 6.5 - 0.9 s.
+        foreach (var (weapon, sound, seconds) in new[] { ("I_assistFireLevel", "[sound] fire", 6.5f),
+            ("I_assistElectronicLevel", "[sound] elect", 7.5f), ("I_assistCannonLevel", "[sound] cannon_hit", 11f),
+            ("I_assistMagicianLevel", "[sound] maigc_hit", 15.5f) })
+        {
+            Game.Start((weapon, 1), ("I_skillAssistantSpeedLv", 9));
+            Game.ToughEnemy();
+            Game.Wait(seconds);
+            Assert.Equal(3, Game.Log.ToString().Split(sound).Length - 1);
+        }
+    }
+
+    [Fact]
     public void FreeGemsByAdThenAThreeMinuteCooldown()
     {
         Game.Start(("I_EnemyLevel", 30), ("I_EnemySpawnIndex", 30));
