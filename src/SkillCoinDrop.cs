@@ -229,9 +229,6 @@ public class SkillCoinDrop : MonoBehaviour
 
         // The level is cast to BigInteger before the product, so a large level cannot overflow it.
         big_coinValue = ((BigInteger)GameDataManager.Instance.i_EnemyLevel * GameDataManager.Instance.i_EnemyLevel) * 5000; //지급할 코인 값 예) 적 레벨^2 * 5000.
-
-        // A negative result is replaced by a fixed large amount.
-        if (big_coinValue < 0) big_coinValue = 10000000000000000000;
         text_coinValue.text = BigInt.Tostringbig(big_coinValue);
     }
     #region 버튼 함수

@@ -153,11 +153,7 @@ public class SkillDmgFive : MonoBehaviour
             {
                 SkillManager.Instance.isSkillFiveHitMode = false;
                 ObscuredPrefs.SetBool("IsSkillFiveHitMode", false);
-                btn_upgrade.interactable = true;
-                btn_upgrade.GetComponent<Image>().color = Color.white;
-                text_Price.gameObject.SetActive(true);
-                text_timmer.gameObject.SetActive(false);
-                goImgClock.SetActive(false);
+                // Shows the price for the new count again and enables the button by the gem balance.
                 ButtonSetting();
                 // Lets other buttons redraw now that gems and mode state may allow new purchases.
                 if (InGameUIManager.Instance != null) InGameUIManager.Instance.ButtonsUpdate();
