@@ -181,7 +181,7 @@ public class AssistElectronic : MonoBehaviour
             // from level 1 onward.
             text_buyPrice.text = BigInt.Tostringbig(GunManager.Instance.i_elecPrice);
 
-            if (GameDataManager.Instance.big_coin >= (ScottGarland.BigInteger)GunManager.Instance.i_elecPrice)
+            if (GameDataManager.Instance.big_coin >= GunManager.Instance.i_elecPrice)
             {
                 btn_buy.interactable = true;
                 text_buy.color = Color.white;
@@ -217,7 +217,7 @@ public class AssistElectronic : MonoBehaviour
             text_lv.text = "Taser Gun Lv." + GameDataManager.Instance.i_assistElectronicLevel.ToString();
             text_price.text = BigInt.Tostringbig(l_lvUpPrice);
 
-            if (GameDataManager.Instance.big_coin >= (ScottGarland.BigInteger)l_lvUpPrice)
+            if (GameDataManager.Instance.big_coin >= l_lvUpPrice)
             {
                 btn_assistElectronic.interactable = true;
                 text_price.color = Color.white;
@@ -297,9 +297,9 @@ public class AssistElectronic : MonoBehaviour
 
         if (GameDataManager.Instance.i_assistElectronicLevel == 0)
         {
-            if (GameDataManager.Instance.big_coin >= (ScottGarland.BigInteger)GunManager.Instance.i_elecPrice)
+            if (GameDataManager.Instance.big_coin >= GunManager.Instance.i_elecPrice)
             {
-                GameDataManager.Instance.big_coin -= (ScottGarland.BigInteger)GunManager.Instance.i_elecPrice;
+                GameDataManager.Instance.big_coin -= GunManager.Instance.i_elecPrice;
                 GameDataManager.Instance.DataSaveCoinJam();
                 InGameUIManager.Instance.CoinUpdatedCuzUsed();
 
@@ -312,9 +312,9 @@ public class AssistElectronic : MonoBehaviour
         }
         else
         {
-            if (GameDataManager.Instance.big_coin >= (ScottGarland.BigInteger)l_lvUpPrice)
+            if (GameDataManager.Instance.big_coin >= l_lvUpPrice)
             {
-                GameDataManager.Instance.big_coin -= (ScottGarland.BigInteger)l_lvUpPrice;
+                GameDataManager.Instance.big_coin -= l_lvUpPrice;
                 GameDataManager.Instance.DataSaveCoinJam();
                 InGameUIManager.Instance.CoinUpdatedCuzUsed();
 

@@ -162,7 +162,7 @@ public class AssistGunFire : MonoBehaviour
             // Before the first purchase, the price shown comes from GunManager.i_firePrice.
             text_buyPrice.text = BigInt.Tostringbig(GunManager.Instance.i_firePrice);
 
-            if (GameDataManager.Instance.big_coin >= (ScottGarland.BigInteger)GunManager.Instance.i_firePrice)
+            if (GameDataManager.Instance.big_coin >= GunManager.Instance.i_firePrice)
             {
                 btn_buy.interactable = true;
                 text_buy.color = Color.white;
@@ -197,7 +197,7 @@ public class AssistGunFire : MonoBehaviour
             text_GunName_Lv.text = "Fire blaster Lv." + GameDataManager.Instance.i_assistFireLevel.ToString();
             text_price.text = BigInt.Tostringbig(l_lvUpPrice);
 
-            if (GameDataManager.Instance.big_coin >= (ScottGarland.BigInteger)l_lvUpPrice)
+            if (GameDataManager.Instance.big_coin >= l_lvUpPrice)
             {
                 btn_assistGunFire.interactable = true;
                 text_price.color = Color.white;
@@ -275,9 +275,9 @@ public class AssistGunFire : MonoBehaviour
         if (GameDataManager.Instance.i_assistFireLevel == 0)
         {
             Debug.Log("GameDataManager.Instance.big_coin = " + GameDataManager.Instance.big_coin);
-            if (GameDataManager.Instance.big_coin >= (ScottGarland.BigInteger)GunManager.Instance.i_firePrice)
+            if (GameDataManager.Instance.big_coin >= GunManager.Instance.i_firePrice)
             {
-                GameDataManager.Instance.big_coin -= (ScottGarland.BigInteger)GunManager.Instance.i_firePrice;
+                GameDataManager.Instance.big_coin -= GunManager.Instance.i_firePrice;
                 GameDataManager.Instance.DataSaveCoinJam();
                 InGameUIManager.Instance.CoinUpdatedCuzUsed();
 
@@ -290,9 +290,9 @@ public class AssistGunFire : MonoBehaviour
         }
         else
         {
-            if (GameDataManager.Instance.big_coin >= (ScottGarland.BigInteger)l_lvUpPrice)
+            if (GameDataManager.Instance.big_coin >= l_lvUpPrice)
             {
-                GameDataManager.Instance.big_coin -= (ScottGarland.BigInteger)l_lvUpPrice;
+                GameDataManager.Instance.big_coin -= l_lvUpPrice;
                 GameDataManager.Instance.DataSaveCoinJam();
                 InGameUIManager.Instance.CoinUpdatedCuzUsed();
 

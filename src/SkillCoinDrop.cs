@@ -103,7 +103,7 @@ public class SkillCoinDrop : MonoBehaviour
                 timeRewardLoad.ToString());
 
             // Gems are granted before the cooldown UI is shown, and saved together with coins.
-            GameDataManager.Instance.i_jam += (int)i_rewardJamValue;  //계산된 JAM 보상 넣어주기.
+            GameDataManager.Instance.i_jam += i_rewardJamValue;  //계산된 JAM 보상 넣어주기.
             GameDataManager.Instance.DataSaveCoinJam();
 
             isLoadingTime = true;
@@ -245,7 +245,7 @@ public class SkillCoinDrop : MonoBehaviour
             //jam이 JamPrice보다 크면.
             GameDataManager.Instance.i_jam -= i_jamPrice;         //필요 JAM값 차감.
             InGameUIManager.Instance.JamUpdatedCuzUsed();           //실사용 Jam으로 인한 UI갱신
-            GameDataManager.Instance.big_coin += (BigInteger)(big_coinValue);
+            GameDataManager.Instance.big_coin += big_coinValue;
             GameDataManager.Instance.DataSaveCoinJam();             //코인 저장
 
             // The button is hidden until CoinDropAnimation finishes, blocking a second purchase

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 using DG.Tweening;
-using ScottGarland;
 
 /// <summary>
 /// First-play guide: it blinks a hand hint, then highlights the upgrade button until the gun level
@@ -124,7 +123,7 @@ public class Tutorial : MonoBehaviour
         // Fires only after the blink ends and the player can afford the next gun upgrade.
         // isUpgradeOnce stops it being scheduled again on every frame.
         if (
-            GameDataManager.Instance.big_coin >= (BigInteger)GunManager.Instance.i_gunUpgradePrice
+            GameDataManager.Instance.big_coin >= GunManager.Instance.i_gunUpgradePrice
             && isUpgradeOnce == false
             && isHandeFinished
             )
@@ -157,7 +156,7 @@ public class Tutorial : MonoBehaviour
         // Captured once; the loop below ends on any level rise past this value, whatever causes
         // it.
         int nowLv = GameDataManager.Instance.i_playerGunLevel;
-        txtUpgeadePrice.text = BigInt.Tostringbig((BigInteger)GunManager.Instance.i_gunUpgradePrice);
+        txtUpgeadePrice.text = BigInt.Tostringbig(GunManager.Instance.i_gunUpgradePrice);
 
         // -1 loops repeat the punch until DOKill below stops it.
         btn_Upgrade.DOPunchScale(Vector3.one * 0.05f, 0.7f, 10, 1.0f).SetLoops(-1, LoopType.Restart);
