@@ -238,8 +238,7 @@ public class AssistCannon : MonoBehaviour
         {
             text_skillDMG.gameObject.SetActive(true);
 
-            string temp_skill = BigInt.Tostringbig((int)f_CannonSkillDmg);
-            text_skillDMG.text = "+" + temp_skill;
+            text_skillDMG.text = "+" + BigInt.Tostringbig((int)f_CannonSkillDmg);
         }
         else
         {
@@ -252,8 +251,7 @@ public class AssistCannon : MonoBehaviour
             text_atkValue.DOKill();
 
             // The cast binds before the multiply, so the fractional part is dropped first.
-            int tempDmg = (int)f_CannonDmg * 5;
-            text_atkValue.text = BigInt.Tostringbig(tempDmg);
+            text_atkValue.text = BigInt.Tostringbig((int)f_CannonDmg * 5);
             text_atkValue.color = GameDataManager.Instance.color_DMGBoosterText;
         }
         else

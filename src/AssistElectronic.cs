@@ -234,9 +234,7 @@ public class AssistElectronic : MonoBehaviour
             {
                 text_skillDMG.gameObject.SetActive(true);
                 // Shows the bonus alone, as it was added to f_ElectronicDmg, truncated to int.
-                int temp = (int)f_ElectronicSkillDmg;
-                string temp2 = BigInt.Tostringbig(temp);
-                text_skillDMG.text = "+" + temp2;
+                text_skillDMG.text = "+" + BigInt.Tostringbig((int)f_ElectronicSkillDmg);
             }
             else
             {
@@ -252,16 +250,12 @@ public class AssistElectronic : MonoBehaviour
 
                 // The cast binds before the multiply, so the float is truncated and then ×5 in
                 // int. Example: 120009.7 → 600045.
-                int temp22 = (int)f_ElectronicDmg * 5;
-
-                text_atkValue.text = BigInt.Tostringbig(temp22);
+                text_atkValue.text = BigInt.Tostringbig((int)f_ElectronicDmg * 5);
                 text_atkValue.color = GameDataManager.Instance.color_DMGBoosterText;
             }
             else
             {
-                int temp = (int)f_ElectronicDmg;
-
-                text_atkValue.text = BigInt.Tostringbig(temp);
+                text_atkValue.text = BigInt.Tostringbig((int)f_ElectronicDmg);
                 text_atkValue.color = GameDataManager.Instance.color_normalText;
             }
 

@@ -214,9 +214,7 @@ public class AssistGunFire : MonoBehaviour
             {
                 text_skillDMG.gameObject.SetActive(true);
                 // Shows only the leadership bonus that was added to the damage, truncated to int.
-                int temp = (int)f_FireSkillDmg;
-                string temp2 = BigInt.Tostringbig(temp);
-                text_skillDMG.text = "+" + temp2;
+                text_skillDMG.text = "+" + BigInt.Tostringbig((int)f_FireSkillDmg);
             }
             else
             {
@@ -230,16 +228,12 @@ public class AssistGunFire : MonoBehaviour
 
                 // (int) binds before ×5: the float is truncated, then multiplied in int. Example:
                 // 80004.6 → 400020.
-                int temp22 = (int)f_FireDmg * 5;
-
-                text_atkValue.text = BigInt.Tostringbig(temp22);
+                text_atkValue.text = BigInt.Tostringbig((int)f_FireDmg * 5);
                 text_atkValue.color = GameDataManager.Instance.color_DMGBoosterText;
             }
             else
             {
-                int temp = (int)f_FireDmg;
-
-                text_atkValue.text = BigInt.Tostringbig(temp);
+                text_atkValue.text = BigInt.Tostringbig((int)f_FireDmg);
                 text_atkValue.color = GameDataManager.Instance.color_normalText;
             }
 

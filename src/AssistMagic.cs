@@ -170,8 +170,7 @@ public class AssistMagic : MonoBehaviour {
             if (GameDataManager.Instance.i_skillLeadershipLv >= 1) {
                 text_skillDMG.gameObject.SetActive(true);
                 // Shows only the leadership bonus part that was added to the damage.
-                string _str = BigInt.Tostringbig ((int)f_AddAtk);
-                text_skillDMG.text = "+" + _str;
+                text_skillDMG.text = "+" + BigInt.Tostringbig ((int)f_AddAtk);
             } else {
                 text_skillDMG.gameObject.SetActive(false);
             }
@@ -179,8 +178,7 @@ public class AssistMagic : MonoBehaviour {
             // formatting; the casts and the int result can overflow for large damage.
             if(SkillManager.Instance.isSkillFiveHitMode) {
                 text_atkValue.DOKill();
-                int i=(int)f_MagicDmg*5;
-                text_atkValue.text = i.ToString();
+                text_atkValue.text = ((int)f_MagicDmg*5).ToString();
                 text_atkValue.color = GameDataManager.Instance.color_DMGBoosterText;
             } else {
                 text_atkValue.text = BigInt.Tostringbig((int)f_MagicDmg);

@@ -125,8 +125,7 @@ public class BossManager : MonoBehaviour
             Dmg *= iCri;
             // Truncation toward zero means a scaled hit below 1 removes no HP, though the HP bar
             // still receives the fractional value.
-            int iDmg = (int)Dmg;
-            bossHP -= iDmg;
+            bossHP -= (int)Dmg;
             InGameUIManager.Instance.BossHPBarUpdate(i_bossHP[i_bossIndex], bossHP, Dmg);
             CriticalAnimation();
         }
@@ -136,8 +135,7 @@ public class BossManager : MonoBehaviour
             {
                 Dmg *= 5;
             }
-            int iDmg = (int)Dmg;
-            bossHP -= iDmg;
+            bossHP -= (int)Dmg;
             InGameUIManager.Instance.BossHPBarUpdate(i_bossHP[i_bossIndex], bossHP, Dmg);
             Invoke("BossHitAnimation", 0.1f);
         }

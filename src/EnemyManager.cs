@@ -205,16 +205,14 @@ public class EnemyManager : MonoBehaviour
             Dmg *= cirticalMultiply;
 
             // HP drops by the truncated damage, while the bar receives the untruncated float.
-            int CriDmg = (int)Dmg;
-            i_enemyHP -= CriDmg;
+            i_enemyHP -= (int)Dmg;
             InGameUIManager.Instance.HPBARUpdate(i_enemyFullHP, i_enemyHP, Dmg);
             Invoke("CriticalAnimation", 0.1f);
         }
         else
         {
             if (SkillManager.Instance.isSkillFiveHitMode) Dmg *= 5f;
-            int intDmg = (int)Dmg;
-            i_enemyHP -= intDmg;
+            i_enemyHP -= (int)Dmg;
             InGameUIManager.Instance.HPBARUpdate(i_enemyFullHP, i_enemyHP, Dmg);
             Invoke("EnemyHitAnimation", 0.1f);
         }

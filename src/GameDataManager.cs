@@ -202,8 +202,7 @@ public class GameDataManager : MonoBehaviour
 
 
         //코인
-        string str_savedata_coin = big_coin.ToString();
-        ObscuredPrefs.SetString("Str_savedata_coin", str_savedata_coin);
+        ObscuredPrefs.SetString("Str_savedata_coin", big_coin.ToString());
     }
 
     public void DataSaveOnce() // GDPR 체크 , 평점 리뷰 안내 체크 , 튜토리얼 체크
@@ -250,8 +249,7 @@ public class GameDataManager : MonoBehaviour
         ObscuredPrefs.SetInt("I_maxFloor", i_maxFloor);
 
         //최대층수
-        string SttT = "Max_floor_" + i_maxFloor.ToString();
-        FirebaseService.Instance.SendFirebaseLog(SttT);
+        FirebaseService.Instance.SendFirebaseLog("Max_floor_" + i_maxFloor.ToString());
 
         if (GooglePlay.Instance != null)
         {
@@ -305,8 +303,7 @@ public class GameDataManager : MonoBehaviour
         //코인
 
         big_coin = 0;
-        string str_savedata_coin = big_coin.ToString();
-        ObscuredPrefs.SetString("Str_savedata_coin", str_savedata_coin);
+        ObscuredPrefs.SetString("Str_savedata_coin", big_coin.ToString());
 
         ObscuredPrefs.SetInt("I_playerGunLevel", 1);
 
@@ -367,8 +364,7 @@ public class GameDataManager : MonoBehaviour
     {
         //코인
         big_coin = 0;
-        string str_savedata_coin = big_coin.ToString();
-        ObscuredPrefs.SetString("Str_savedata_coin", str_savedata_coin);
+        ObscuredPrefs.SetString("Str_savedata_coin", big_coin.ToString());
         ObscuredPrefs.SetInt("I_playerGunLevel", 1);
 
         ObscuredPrefs.SetInt("I_assistFireLevel", 0);

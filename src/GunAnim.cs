@@ -89,10 +89,8 @@ public class GunAnim : MonoBehaviour {
 
         // Recoil: the gun jumps to a small offset and tilt, then tweens back after 0.05s; the left
         // gun tilts the opposite way.
-        Vector2 _localPos = new Vector2(0.1f, -0.02f);
-        goGunRight[i_gunSelectIndex].transform.localPosition = _localPos;
-        Vector3 _rotation2 = new Vector3(0, 0, -1f);
-        goGunRight[i_gunSelectIndex].transform.DORotate(_rotation2, 0);
+        goGunRight[i_gunSelectIndex].transform.localPosition = new Vector2(0.1f, -0.02f);
+        goGunRight[i_gunSelectIndex].transform.DORotate(new Vector3(0, 0, -1f), 0);
         goGunRight[i_gunSelectIndex].transform.DOLocalMove(Vector2.zero, 0.2f).SetDelay(0.05f);
         goGunRight[i_gunSelectIndex].transform.DORotate(Vector3.zero, 0.2f).SetDelay(0.05f);
 
@@ -103,17 +101,14 @@ public class GunAnim : MonoBehaviour {
 
         if (AdsMode.Instance.isTimeDoubleMode) {
             ptclGunLeft[i_gunSelectIndex].Play();
-            Vector2 _localPos2 = new Vector2(0.1f, -0.02f);
-            goGunLeft[i_gunSelectIndex].transform.localPosition = _localPos2;
-            Vector3 _rotation = new Vector3(0, 0, 1f);
-            goGunLeft[i_gunSelectIndex].transform.DORotate(_rotation, 0);
+            goGunLeft[i_gunSelectIndex].transform.localPosition = new Vector2(0.1f, -0.02f);
+            goGunLeft[i_gunSelectIndex].transform.DORotate(new Vector3(0, 0, 1f), 0);
             goGunLeft[i_gunSelectIndex].transform.DOLocalMove(Vector2.zero, 0.2f).SetDelay(0.05f);
             goGunLeft[i_gunSelectIndex].transform.DORotate(Vector3.zero, 0.2f).SetDelay(0.05f);
         }
     }
     void EnemyHitParticleGroupPosSetting() {
-        Vector2 _vector2 = new Vector2(Random.Range(-0.3f, 0.3f),Random.Range(-4.0f,-2.2f));
-            ptEnemyGun_hit.transform.localPosition = _vector2;
+        ptEnemyGun_hit.transform.localPosition = new Vector2(Random.Range(-0.3f, 0.3f),Random.Range(-4.0f,-2.2f));
     }
     void PlayerGunPositionReset() {
         // Killing tweens first stops a previous recoil from fighting the new one on rapid taps.

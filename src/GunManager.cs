@@ -103,8 +103,7 @@ public class GunManager : MonoBehaviour {
     public void GunShotAndDamage() {
         // Double mode doubles enemy hits, as it does boss hits.
         if(AdsMode.Instance.isTimeDoubleMode) {
-            float f = f_gunDmg * 2;
-            EnemyManager.Instance.EnemyHit(f);
+            EnemyManager.Instance.EnemyHit(f_gunDmg * 2);
         } else {
             EnemyManager.Instance.EnemyHit(f_gunDmg);
         }
@@ -112,8 +111,7 @@ public class GunManager : MonoBehaviour {
 
     public void GunShotAndDamageToBoss() {
         if (AdsMode.Instance.isTimeDoubleMode) {
-            float f = f_gunDmg * 2;
-            BossManager.Instance.BossHit(f);
+            BossManager.Instance.BossHit(f_gunDmg * 2);
         } else {
             BossManager.Instance.BossHit(f_gunDmg);
         }

@@ -107,8 +107,7 @@ public class PlayerGunUpgradeUI : MonoBehaviour
             text_skillDMG.gameObject.SetActive(true);
             // 글씨 변경
             var boost = (int)SkillManager.Instance.SkillLeaderShip(GunManager.Instance.f_gunDmg);
-            var boosts = BigInt.Tostringbig(boost);
-            text_skillDMG.text = "+" + boosts;
+            text_skillDMG.text = "+" + BigInt.Tostringbig(boost);
         }
         else // 레더쉽 스킬 1렙 이하 면
         {
@@ -129,15 +128,13 @@ public class PlayerGunUpgradeUI : MonoBehaviour
         if (SkillManager.Instance.isSkillFiveHitMode == true)
         {
             text_gunAtkValue.DOKill(false);
-            int i_modedDMG = (int)f_dmg * 5;
-            text_gunAtkValue.text = BigInt.Tostringbig(i_modedDMG);
+            text_gunAtkValue.text = BigInt.Tostringbig((int)f_dmg * 5);
             text_gunAtkValue.color = GameDataManager.Instance.color_DMGBoosterText;
             return;
         }
         else
         {
-            int i_normalDMG = (int)f_dmg;
-            text_gunAtkValue.text = BigInt.Tostringbig(i_normalDMG);
+            text_gunAtkValue.text = BigInt.Tostringbig((int)f_dmg);
             text_gunAtkValue.color = GameDataManager.Instance.color_normalText;
         }
     }
