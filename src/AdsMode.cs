@@ -113,13 +113,13 @@ public class AdsMode : MonoBehaviour
 
 		while (true)
         {
-			TimeSpan TimeSpan = timeDoubleMode - DateTime.Now;
-			String text = String.Format("{0} : {1}", TimeSpan.Minutes, TimeSpan.Seconds);
+			TimeSpan leftTime = timeDoubleMode - DateTime.Now;
+			String text = String.Format("{0} : {1}", leftTime.Minutes, leftTime.Seconds);
 			textDoubleModeTimmer.text = text;
 
 			// Both parts at or below zero means expired; an end time already past on resume ends
 			// the boost on the first frame.
-			if (TimeSpan.Minutes <= 0 && TimeSpan.Seconds <= 0)
+			if (leftTime.Minutes <= 0 && leftTime.Seconds <= 0)
 			{
 				isTimeDoubleMode = false;
 				DataSaveAdsMode();
@@ -158,12 +158,12 @@ public class AdsMode : MonoBehaviour
 
 		while (true)
 		{
-			TimeSpan TimeSpan = timeAutoMode - DateTime.Now;
-			String text = String.Format("{0} : {1}", TimeSpan.Minutes, TimeSpan.Seconds);
+			TimeSpan leftTime = timeAutoMode - DateTime.Now;
+			String text = String.Format("{0} : {1}", leftTime.Minutes, leftTime.Seconds);
 			textAutoModeTimmer.text = text;
 
 			// Expiry here restores the button but makes no call on GunManager.
-			if (TimeSpan.Minutes <= 0 && TimeSpan.Seconds <= 0)
+			if (leftTime.Minutes <= 0 && leftTime.Seconds <= 0)
 			{
 				goIconAutoModeAd.SetActive(true);
 				isAutoShootMode = false;

@@ -201,8 +201,8 @@ public class EnemyManager : MonoBehaviour
         // five-hit skill multiplier.
         if (Random.Range(0f, 1f) <= 0.1f)
         {
-            int cirticalMultiply = 7 + GameDataManager.Instance.i_OutStoreCriticalLevel;
-            Dmg *= cirticalMultiply;
+            int criticalMultiply = 7 + GameDataManager.Instance.i_OutStoreCriticalLevel;
+            Dmg *= criticalMultiply;
 
             // HP drops by the truncated damage, while the bar receives the untruncated float.
             i_enemyHP -= (int)Dmg;
@@ -323,9 +323,9 @@ public class EnemyManager : MonoBehaviour
     /// Maps a level to its 1 to 10 position within a floor and sets the floor, e.g. level 23 gives
     /// position 3 on floor 3; level 10 stays position 10 on floor 1.
     /// </summary>
-    int UIIndexSet(int index)
+    int UIIndexSet(int level)
     {
-        int UIIndex = index;
+        int UIIndex = level;
         int floor = 1;
 
         while (true)
@@ -409,7 +409,7 @@ public class EnemyManager : MonoBehaviour
         rtBtnChestBox.localScale = Vector2.zero;
         rtBtnChestBox.DOScale(1f, 0.5f).SetEase(Ease.OutBounce);
         rtBtnChestBox.anchoredPosition = new Vector2(-567, 1377);
-        rtBtnChestBox.DOAnchorPos(new Vector3(-193, 1050, 0), 00.5f).SetDelay(0.3f);
+        rtBtnChestBox.DOAnchorPos(new Vector3(-193, 1050, 0), 0.5f).SetDelay(0.3f);
         AdsMode.Instance.Initialize();
     }
 

@@ -20,9 +20,9 @@ public class FirebaseService : MonoBehaviour
     //GameOpen, GameStart, ClickBoss, BossIn, ClickGun_10, ClickGun_50, ClickGun_100, ClickSkill |
     //StageClearBoss_50, StageClearBoss_100, StageClearBoss_150, StageClearBoss_200, MoveStore, |
     //BuyOneTimeStore, BuyOneTimeStore, BuySubStore, FrequencyResetStore, FrequencyResetStore, FrequencyResetStore  
-    public void SendFirebaseLog(string str_eventMane)
+    public void SendFirebaseLog(string str_eventName)
     {
         //Firebase.Analytics라는 이벤트명에다가 매개변수로 받아온 스트링값 넣어서 보내기
-        AN_FirebaseAnalytics.LogEvent(str_eventMane);
+        AN_FirebaseAnalytics.LogEvent(str_eventName);
     }
 }

@@ -99,7 +99,7 @@ public class GameDataManager : MonoBehaviour
     /// 305. There is no sign or digit check, so it only round-trips strings produced by
     /// BigInteger.ToString for non-negative values; an empty string yields 0.
     /// </summary>
-    private BigInteger ConvertBigIntiger(string value)
+    private BigInteger ConvertBigInteger(string value)
     {
         BigInteger temp = 0;
 
@@ -119,7 +119,7 @@ public class GameDataManager : MonoBehaviour
 
         str_savedata_coin = ObscuredPrefs.GetString("Str_savedata_coin", "0");
         // Coins start at 0 when no save exists, because the default string is "0".
-        big_coin = ConvertBigIntiger(str_savedata_coin);
+        big_coin = ConvertBigInteger(str_savedata_coin);
 
 
 

@@ -142,17 +142,17 @@ public class PlayerGunUpgradeUI : MonoBehaviour
     /// <summary>
     /// Whole values print plainly, others with one decimal, e.g. 2 gives "2" and 2.25 gives "2.3".
     /// </summary>
-    string GetN1(float A)
+    string GetN1(float value)
     {
         string num = string.Empty;
 
-        if (A == (int)A)
+        if (value == (int)value)
         {
-            num = A.ToString();
+            num = value.ToString();
         }
         else
         {
-            num = A.ToString("N1");
+            num = value.ToString("N1");
         }
         return num;
     }

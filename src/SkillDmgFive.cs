@@ -45,9 +45,9 @@ public class SkillDmgFive : MonoBehaviour
         {
             btn_upgrade.interactable = false;
 
-            String strtimeNow = ObscuredPrefs.GetString("TimeFiveMode");
+            String strTimeFiveMode = ObscuredPrefs.GetString("TimeFiveMode");
             // Valid only if "TimeFiveMode" was saved whenever the flag was saved as true.
-            timeFiveMode = DateTime.Parse(strtimeNow);                         //string -> DateTime으로 변환 후 대입.
+            timeFiveMode = DateTime.Parse(strTimeFiveMode);                    //string -> DateTime으로 변환 후 대입.
 
             StopCoroutine(TimmerSkillFiveHit());
             StartCoroutine(TimmerSkillFiveHit());

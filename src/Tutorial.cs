@@ -11,7 +11,7 @@ using DG.Tweening;
 public class Tutorial : MonoBehaviour
 {
     //4단계에서 가이드가 모두 완성된 상태인지 체크하는 bool변수
-    private bool isHandeFinished = false;
+    private bool isHandleFinished = false;
 
     //UI버튼들 중에서 TAP! 옆에 가이드를 보여줄 핸들 이미지
     public Image img_Handle0;
@@ -47,7 +47,7 @@ public class Tutorial : MonoBehaviour
         img_Handle1.gameObject.SetActive(false);
         rtTxtTap.gameObject.SetActive(false);
         upgrade.gameObject.SetActive(false);
-        isHandeFinished = false;
+        isHandleFinished = false;
         isUpgradeOnce = false;
         imgBlackFade.gameObject.SetActive(false);
         btn_Upgrade.gameObject.SetActive(false);
@@ -66,7 +66,7 @@ public class Tutorial : MonoBehaviour
 
     /// <summary>
     /// Swaps the two hand images every 0.3 s. After the ninth swap (about 2.7 s) it hides both and
-    /// sets isHandeFinished, which Update waits for.
+    /// sets isHandleFinished, which Update waits for.
     /// </summary>
     IEnumerator HandleOnOff()
     {
@@ -101,7 +101,7 @@ public class Tutorial : MonoBehaviour
 
                 if (i_count > 8)
                 {
-                    isHandeFinished = true;
+                    isHandleFinished = true;
 
                     rtTxtTap.SetActive(false);
 
@@ -125,7 +125,7 @@ public class Tutorial : MonoBehaviour
         if (
             GameDataManager.Instance.big_coin >= GunManager.Instance.i_gunUpgradePrice
             && isUpgradeOnce == false
-            && isHandeFinished
+            && isHandleFinished
             )
         {
             isUpgradeOnce = true;
