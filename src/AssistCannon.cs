@@ -273,10 +273,10 @@ public class AssistCannon : MonoBehaviour
         {
             text_skillAssistantSpeed.gameObject.SetActive(true);
             // Each speed level takes 0.1 s off the 5.5 s base, e.g. level 3 gives 5.2 s.
-            float temp = GameDataManager.Instance.i_skillAssistantSpeedLv * 0.1f;
-            text_skillAssistantSpeed.text = "-" + temp;
+            float speedCut = GameDataManager.Instance.i_skillAssistantSpeedLv * 0.1f;
+            text_skillAssistantSpeed.text = "-" + speedCut;
 
-            duration = 5.5f - temp;
+            duration = 5.5f - speedCut;
             text_duration.text = duration.ToString();
         }
 

@@ -263,13 +263,13 @@ public class AssistElectronic : MonoBehaviour
             {
                 text_skillAssistantSpeed.gameObject.SetActive(true);
 
-                float temp = GameDataManager.Instance.i_skillAssistantSpeedLv * 0.1f;
+                float speedCut = GameDataManager.Instance.i_skillAssistantSpeedLv * 0.1f;
 
-                text_skillAssistantSpeed.text = "-" + temp;
+                text_skillAssistantSpeed.text = "-" + speedCut;
 
                 // Each skill level takes 0.1 s off the 4.5 s base. Level 3 gives 4.2 s. Without the
                 // skill, the interval stays at 4.5 from OnEnable.
-                duration = 4.5f - temp;
+                duration = 4.5f - speedCut;
                 text_duration.text = duration.ToString();
             }
             else

@@ -241,13 +241,13 @@ public class AssistGunFire : MonoBehaviour
             {
                 text_skillAssistantSpeed.gameObject.SetActive(true);
 
-                float temp = GameDataManager.Instance.i_skillAssistantSpeedLv * 0.1f;
+                float speedCut = GameDataManager.Instance.i_skillAssistantSpeedLv * 0.1f;
 
-                text_skillAssistantSpeed.text = "-" + temp;
+                text_skillAssistantSpeed.text = "-" + speedCut;
 
                 // 0.1 s less per skill level from the 4 s base. Level 2 gives 3.8 s. Without the
                 // skill, it stays 4 s from OnEnable.
-                duration = 4f - temp;
+                duration = 4f - speedCut;
                 text_duration.text = duration.ToString();
             }
             else

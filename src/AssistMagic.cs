@@ -191,11 +191,11 @@ public class AssistMagic : MonoBehaviour {
                 text_skillAssistantSpeed.gameObject.SetActive(false);
             } else {
                 text_skillAssistantSpeed.gameObject.SetActive(true);
-                float f=GameDataManager.Instance.i_skillAssistantSpeedLv * 0.1f;
-                text_skillAssistantSpeed.text ="-"+f;
+                float speedCut=GameDataManager.Instance.i_skillAssistantSpeedLv * 0.1f;
+                text_skillAssistantSpeed.text ="-"+speedCut;
                 // Each assistant-speed level cuts 0.1s from the 6.5s base; e.g. level 5 gives 6s
                 // between casts.
-                duration = 6.5f-f;
+                duration = 6.5f-speedCut;
                 text_duration.text = duration.ToString();
             }
         }
