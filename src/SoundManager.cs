@@ -95,11 +95,10 @@ public class SoundManager : MonoBehaviour
             bgmChannel.volume = 1;
             bgmChannel.Play();
         }
-        // With music on, an unfaded start is at full volume; with it off the music is stopped
+        // With music on it keeps playing at the volume set above; with it off the music is stopped
         // again straight away.
         if (isBGMOn) 
         {
-            if (!_isFade) bgmChannel.volume = 1;
             return;
         }
         StopBGM(false, 1f);
